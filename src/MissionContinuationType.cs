@@ -1,0 +1,10 @@
+using UnityEngine;
+
+/// <summary>
+/// Normal is 0, so an unset field reads as Normal.
+/// </summary>
+public enum MissionContinuationType
+{
+    Normal,
+    InRows,
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class VideoAds : MonoBehaviour
+{
+	public void ShowRewardedAd()
+	{
+		
+	}
+}
