@@ -138,6 +138,8 @@ public class PlatfromController : MonoBehaviour
     void Awake()
     {
         _instance = this;
+        // The list is static: tanks of an earlier scene are gone.
+        playersList.Clear();
         if (!levelSystemData)
         {
             levelSystemData = Resources.Load("LevelSystemData") as LevelSystemData;

@@ -17,7 +17,8 @@ public class GameScene
     public readonly List<GameObject> screens = new List<GameObject>();
     Transform prefabs;
 
-    /// <summary>Builds the scene, then loads it (Awake and OnEnable of every active script).</summary>
+    /// <summary>Builds the scene, loads it (Awake and OnEnable of every active script) and runs its first
+    /// frame (Start).</summary>
     public static GameScene Build()
     {
         EngineHost.Reset();
@@ -25,6 +26,7 @@ public class GameScene
         var scene = new GameScene();
         scene.Make();
         EngineHost.EndScene();
+        EngineHost.Frame();
         return scene;
     }
 
@@ -132,7 +134,7 @@ public class GameScene
         var shake = cam.GetComponent<CameraShake>();
         shake.shakePosition = true;
         shake.camera3DRoatation = new Vector3(-20, 0, 0);
-        shake.camera3DPosition = new Vector3(0, -3, -10);
+        shake.camera3DPosition = new Vector3(0, -1, -10);
         shake.tankYpos3D = -2.32f;
         Transform world = Obj("World", null).transform;
         shake.threeModelD = Obj("threeModelD", world).transform;
@@ -140,6 +142,7 @@ public class GameScene
         shake.character = Obj("character", world).transform;
         shake.threeDPlane = Obj("threeDPlane", world).transform;
 
+        Obj("SpinTimerManager", null, typeof(SpinTimerManager));
         GameObject game = Obj("PlatfromController", null, typeof(PlatfromController));
         var pc = game.GetComponent<PlatfromController>();
         pc.spriteParent = Obj("Sprites", world).transform;
@@ -154,13 +157,14 @@ public class GameScene
 
         Obj("ShopController", null, typeof(ShopController));
         Obj("CameraMovement", null, typeof(CameraMovement));
-        Obj("SpinTimerManager", null, typeof(SpinTimerManager));
         Obj("LocalNotificationManager", null, typeof(LocalNotificationManager));
         Obj("LeaderBoardManager", null, typeof(LeaderBoardManager));
         GameObject sound = Obj("SoundManager", null, typeof(SoundManager));
         sound.GetComponent<SoundManager>().startPitch = 1f;
         Fill(sound.GetComponent<SoundManager>());
-        Fill(Obj("TutorialManager", canvas.transform, typeof(TutorialManager)).GetComponent<TutorialManager>());
+        var tutorialManager = Obj("TutorialManager", canvas.transform, typeof(TutorialManager)).GetComponent<TutorialManager>();
+        Fill(tutorialManager);
+        tutorialManager.completext.gameObject.SetActive(false);
         var colours = Obj("TankColourController", world, typeof(TankColourController)).GetComponent<TankColourController>();
         colours.startBlinkAfterPercentage = 30;
         colours.blinkSpeed = 0.1f;
@@ -241,7 +245,12 @@ public class GameScene
         for (int i = 0; i < 2; i++)
         {
             GameObject pattern = Obj("MissilePattern" + i, prefabs);
-            for (int b = 0; b < 2 + i; b++) Block("block" + b, pattern.transform).transform.localPosition = new Vector3(-1.1f + b * 1.1f, 0, 0);
+            for (int b = 0; b < 2 + i; b++)
+            {
+                GameObject block = Block("block" + b, pattern.transform);
+                block.transform.localPosition = new Vector3(-1.1f + b * 1.1f, 0, 0);
+                block.GetComponent<Platfrom>().bossblock = true;
+            }
             boss.missilePatterns[i] = pattern;
         }
         return go;

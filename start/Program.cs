@@ -14,7 +14,7 @@ public static class Program
     public static void Main()
     {
         var console = new GameConsole(GameScene.Build());
-        Console.WriteLine(console.Execute("wait 0.1"));
+        Console.WriteLine(console.Execute("show"));
         Console.WriteLine("ready (commands: press, click, drag, release, key, wait, show, quit)");
         string line;
         while ((line = Console.ReadLine()) != null)
