@@ -140,22 +140,6 @@ public class PlatfromController : MonoBehaviour
         _instance = this;
         // The list is static: tanks of an earlier scene are gone.
         playersList.Clear();
-        if (!levelSystemData)
-        {
-            levelSystemData = Resources.Load("LevelSystemData") as LevelSystemData;
-        }
-        if (!ShopData)
-        {
-            ShopData = Resources.Load("ShopData") as ShopData;
-        }
-        if (!bossData)
-        {
-            bossData = Resources.Load("BossData") as BossData;
-        }
-        if (!levelPatternsData)
-        {
-            levelPatternsData = Resources.Load("LevelPatternsData") as LevelPatternsData;
-        }
         dragSestivityBackUp = dragSestivity;
     }
 
@@ -349,6 +333,13 @@ public class PlatfromController : MonoBehaviour
     void Update()
     {
         playersList.RemoveAll(p => p == null);
+        if (playersList.Count == 0)
+        {
+            // A tank that died against a block leaves the drag stopped, and each tank's ability
+            // scales the drag again: a tank that comes back (continue, tutorial) starts free.
+            stopMoving = false;
+            dragSestivity = dragSestivityBackUp;
+        }
         MoveTank();
         MovePowerUps();
         if (!UIManager.gameStarted)

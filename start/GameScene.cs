@@ -149,6 +149,7 @@ public class GameScene
         pc.levelSystemData = Resources.Load("LevelSystemData") as LevelSystemData;
         pc.ShopData = Resources.Load("ShopData") as ShopData;
         pc.bossData = Resources.Load("BossData") as BossData;
+        pc.levelPatternsData = Resources.Load("LevelPatternsData") as LevelPatternsData;
         pc.bossData.numberOfBoss = pc.bossData.numberOfBoss.Select(b => { b.bossPrefab = BossPrefab(); return b; }).ToArray();
         MakePrefabs(pc);
 
@@ -432,8 +433,8 @@ public class GameScene
         // Packs (gems and points lists) and the purchase wait panel.
         GameObject iap = Screen("iapPanel", false);
         ui.iapPanel = iap.transform;
-        ui.gemsCotain = Container("gemsCotain", iap.transform, true);
-        ui.iapContain = Container("iapContain", iap.transform, false);
+        ui.gemsCotain = Container("gemsCotain", iap.transform, false);
+        ui.iapContain = Container("iapContain", iap.transform, true);
         foreach (string f in new[] { "poinstbttnslected", "gemsbttnselected", "poinstbttnUNslected", "gemsbttnUNselected" })
             Set(ui, f, Make(typeof(Transform), f, iap.transform));
         ui.iapGameobjectPreab = PackButton("PackButton");
