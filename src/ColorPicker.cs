@@ -2,20 +2,21 @@ using UnityEngine;
 
 /// <summary>
 /// The colour test panel's picker. TestingColorPanel sets the slot number, then the colour it
-/// shows; a colour the player picks goes back to the panel for that slot.
+/// shows; every colour set here, shown or picked, goes back to the panel for that slot.
 /// </summary>
 public class ColorPicker : MonoBehaviour
 {
     public int currentSelectedColorNumber;
     private Color currentColor;
 
-    /// <summary>
-    /// Setting it only changes the colour the picker shows; it reports nothing.
-    /// </summary>
     public Color CurrentColor
     {
         get { return currentColor; }
-        set { currentColor = value; }
+        set
+        {
+            currentColor = value;
+            TestingColorPanel._instance.ColorValueChanged(value, currentSelectedColorNumber);
+        }
     }
 
     /// <summary>
@@ -24,6 +25,5 @@ public class ColorPicker : MonoBehaviour
     public void PickColor(Color color)
     {
         CurrentColor = color;
-        TestingColorPanel._instance.ColorValueChanged(color, currentSelectedColorNumber);
     }
 }
