@@ -124,7 +124,7 @@ public class BallBox : MonoBehaviour {
 			SoundManager._instance.levelUp.Play ();
 			UIManager._instance.SetPlayerPrefsValue (GamePlayerPrefs.totalGems.ToString (), s.ToString ());
 
-			ShopManager._instance.totalPoints.text = UIManager._instance.GetAbreviation(UIManager._instance.GetPlayerPrefsValue (GamePlayerPrefs.totalGems.ToString ()));
+			ShopManager._instance.totalCoins.text = UIManager._instance.GetAbreviation(UIManager._instance.GetPlayerPrefsValue (GamePlayerPrefs.totalGems.ToString ()));
 			PlayerPrefs.SetInt ("BallAbiUnlock" + currentBall.ToString(), 1);
 			priceBttn.gameObject.SetActive (false);
 			checkMark.gameObject.SetActive (true);
