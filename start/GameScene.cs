@@ -53,11 +53,6 @@ public class GameScene
         f.SetValue(target, value);
     }
 
-    static object Get(object target, string field)
-    {
-        return target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(target);
-    }
-
     /// <summary>Each empty plain reference of the component gets a child object of the field's name holding
     /// that component (an Animator too, as the scripts play animations on many of them).</summary>
     static void Fill(Component c)
@@ -98,13 +93,6 @@ public class GameScene
         Component made = go.GetComponent(type);
         if (made is SpriteRenderer sr) sr.sprite = new Sprite(name);
         return made;
-    }
-
-    T Prefab<T>(string name, string tag = "Untagged", params Type[] more) where T : Component
-    {
-        GameObject go = Obj(name, prefabs, new[] { typeof(T) }.Concat(more).ToArray());
-        go.tag = tag;
-        return go.GetComponent<T>();
     }
 
     GameObject Effect(string name, string tag = "Untagged")
@@ -150,7 +138,7 @@ public class GameScene
         pc.ShopData = Resources.Load("ShopData") as ShopData;
         pc.bossData = Resources.Load("BossData") as BossData;
         pc.levelPatternsData = Resources.Load("LevelPatternsData") as LevelPatternsData;
-        pc.bossData.numberOfBoss = pc.bossData.numberOfBoss.Select(b => { b.bossPrefab = BossPrefab(); return b; }).ToArray();
+        for (int i = 0; i < pc.bossData.numberOfBoss.Length; i++) pc.bossData.numberOfBoss[i].bossPrefab = BossPrefab(i);
         MakePrefabs(pc);
 
         canvas = Obj("Canvas", null, typeof(UIManager));
@@ -159,7 +147,6 @@ public class GameScene
         Obj("ShopController", null, typeof(ShopController));
         Obj("CameraMovement", null, typeof(CameraMovement));
         Obj("LocalNotificationManager", null, typeof(LocalNotificationManager));
-        Obj("LeaderBoardManager", null, typeof(LeaderBoardManager));
         GameObject sound = Obj("SoundManager", null, typeof(SoundManager));
         sound.GetComponent<SoundManager>().startPitch = 1f;
         Fill(sound.GetComponent<SoundManager>());
@@ -226,11 +213,12 @@ public class GameScene
         return go;
     }
 
-    GameObject BossPrefab()
+    GameObject BossPrefab(int number)
     {
-        GameObject go = Obj("Boss", prefabs, typeof(BossManager), typeof(BoxCollider));
+        GameObject go = Obj("Boss" + number, prefabs, typeof(BossManager), typeof(BoxCollider));
         go.GetComponent<BoxCollider>().size = new Vector3(2.5f, 1.5f, 1);
         var boss = go.GetComponent<BossManager>();
+        boss.bossNumber = number;
         boss.timeToComletepath = 6f;
         boss.timeToComleteFirstpath = 2f;
         boss.ratioMin = 20;
@@ -364,10 +352,8 @@ public class GameScene
         ui.threeModelD = shake.threeModelD;
         ui.character = shake.character;
         ui.threeDPlane = shake.threeDPlane;
-        ui.twoModelD = Obj("twoModelD", shake.character.parent).transform;
         ui.playerSprite = Obj("playerSprite", shake.character, typeof(SpriteRenderer)).GetComponent<SpriteRenderer>();
         ui.newTankproductID = "com.tank.newtank";
-        ui.rateURL = "";
         ui.tutorialSprite = Enumerable.Range(1, 5).Select(i => new Sprite("tutorial" + i)).ToArray();
 
         // Home screen.
@@ -437,8 +423,8 @@ public class GameScene
         ui.iapContain = Container("iapContain", iap.transform, true);
         foreach (string f in new[] { "poinstbttnslected", "gemsbttnselected", "poinstbttnUNslected", "gemsbttnUNselected" })
             Set(ui, f, Make(typeof(Transform), f, iap.transform));
-        ui.iapGameobjectPreab = PackButton("PackButton");
-        ui.gemsGameObject = PackButton("GemsButton");
+        ui.iapGameobjectPreab = Tile<PointButton>("PackButton");
+        ui.gemsGameObject = Tile<PointButton>("GemsButton");
         ui.connectingPanel = Screen("connectingPanel", false).transform;
 
         // Stats (upgrades) panel: StatsPanel sits two levels below the animated panel.
@@ -455,8 +441,6 @@ public class GameScene
         Fill(Obj("NotificationPanel", Obj("content", note.transform).transform, typeof(NotificationPanel)).GetComponent<NotificationPanel>());
         ui.equiBttn = (Transform)Make(typeof(Transform), "equiBttn", note.transform);
         ui.shopNotibttn = (Transform)Make(typeof(Transform), "shopNotibttn", note.transform);
-        ui.notificationObect = (Transform)Make(typeof(Transform), "notificationObect", note.transform);
-        ui.notificationSkin = (Transform)Make(typeof(Transform), "notificationSkin", note.transform);
 
         GameObject offline = Screen("offlineEarnigpanel", false);
         ui.offlineEarnigpanel = offline.transform;
@@ -498,7 +482,6 @@ public class GameScene
             tile.GetComponent<BallControl>().number = i;
             Fill(tile.GetComponent<BallControl>());
         }
-        ui._ball = Obj("_ball", c);
         Fill(ui);
         pc._playerMaterial = ui.playerSprite;
         pc.iapButton = ui.moreIAP.gameObject;
@@ -508,14 +491,6 @@ public class GameScene
     {
         GameObject go = Obj(name, prefabs, typeof(T), typeof(Image), typeof(Button));
         Fill(go.GetComponent<T>());
-        return go;
-    }
-
-    GameObject PackButton(string name)
-    {
-        GameObject go = Obj(name, prefabs, typeof(PointButton), typeof(Image), typeof(Button));
-        var pb = go.GetComponent<PointButton>();
-        Fill(pb);
         return go;
     }
 

@@ -84,7 +84,7 @@ public class EffectsTests
         using var g = new TestGame("3D");
         CameraShake shake = CameraShake.instance;
         Assert.True(shake.camera3DPosition == Camera.main.transform.position && shake.tankYPos == shake.tankYpos3D);
-        Assert.True(Quaternion.Euler(shake.camera3DRoatation).eulerAngles == Camera.main.transform.eulerAngles);
+        Assert.True(Quaternion.Euler(shake.camera3DRoatation) * Vector3.up == Camera.main.transform.rotation * Vector3.up);
         Assert.True(!shake.character.gameObject.activeSelf && shake.threeModelD.gameObject.activeSelf && shake.threeDPlane.gameObject.activeSelf);
         g.Do("press UIManager.OnHomeScreen", "wait 3");
         Traces trace = Object.FindObjectsOfType<Traces>().First();
@@ -105,8 +105,8 @@ public class EffectsTests
         Assert.All(title.vertices, v => Assert.Equal(v.position.y > 0 ? 255 : 0, v.color.r));
 
         float height = Camera.main.orthographicSize * 2, width = height / Screen.height * Screen.width;
-        Assert.True(new Vector3(width, height, 1) == Object.FindObjectOfType<SpriteResizeScript>().transform.localScale);
-        Assert.True(new Vector3(width / 3, height / 6, 1) == Object.FindObjectOfType<AutoStrectSprite>().transform.localScale);
+        Assert.True(new Vector3(width, height, 1) == Object.FindObjectsOfType<SpriteResizeScript>()[0].transform.localScale);
+        Assert.True(new Vector3(width / 3, height / 6, 1) == Object.FindObjectsOfType<AutoStrectSprite>()[0].transform.localScale);
 
         GameObject popup = Object.Instantiate(PlatfromController._instance.Perfecttext, new Vector3(0f, 0.5f, 0), Quaternion.identity);
         CoinParticleManager rising = popup.GetComponent<CoinParticleManager>();

@@ -11,7 +11,6 @@ namespace MarchingBytes
         public string poolName;
         public GameObject prefab;
         public int poolSize;
-        public bool fixedSize;
     }
 
     public class EasyObjectPool : MonoBehaviour
@@ -50,9 +49,8 @@ namespace MarchingBytes
         }
 
         /// <summary>
-        /// A free object of the pool, or a new one when none is free (null for a fixed-size pool
-        /// with none free, or an unknown pool). It is placed first, then activated, so its
-        /// OnEnable sees the new position.
+        /// A free object of the pool, or a new one when none is free (null for an unknown pool).
+        /// It is placed first, then activated, so its OnEnable sees the new position.
         /// </summary>
         public GameObject GetObjectFromPool(string poolName, Vector3 position, Quaternion rotation)
         {
@@ -75,13 +73,8 @@ namespace MarchingBytes
             }
             if (go == null)
             {
-                PoolInfo info = infoByName[poolName];
-                if (info.fixedSize)
-                {
-                    return null;
-                }
                 // A new copy is made in place, so its OnEnable already sees the position.
-                go = Instantiate(info.prefab, position, rotation);
+                go = Instantiate(infoByName[poolName].prefab, position, rotation);
                 go.transform.SetParent(transform);
                 pool.Add(go);
             }

@@ -104,10 +104,6 @@ namespace UnityEngine
             }
             RunInvokes();
             RunCoroutines(false);
-            foreach (MonoBehaviour mb in behaviours.ToArray())
-            {
-                if (Runs(mb) && mb.started) CallNamed(mb, "LateUpdate");
-            }
             RunCoroutines(true);
             UI.Graphic.RebuildDirty();
             ProcessDestroys();
@@ -121,16 +117,11 @@ namespace UnityEngine
             for (int i = 0; i < frames; i++) Frame(1f / 60f);
         }
 
-        public static void ApplicationPause(bool paused) { Broadcast("OnApplicationPause", paused); }
-        public static void ApplicationQuit() { Broadcast("OnApplicationQuit", null); }
-
-        static void Broadcast(string method, object arg)
+        public static void ApplicationQuit()
         {
             foreach (MonoBehaviour mb in behaviours.ToArray())
             {
-                if (mb.destroyed || !mb.gameObject.activeInHierarchy) continue;
-                MethodInfo m = Callbacks.Find(mb.GetType(), method);
-                if (m != null) Call(mb, m, m.GetParameters().Length == 0 ? null : new[] { arg });
+                if (!mb.destroyed && mb.gameObject.activeInHierarchy) CallNamed(mb, "OnApplicationQuit");
             }
         }
 
@@ -242,18 +233,10 @@ namespace UnityEngine
                 }
                 if (go.transform.parentT != null) go.transform.parentT.children.Remove(go.transform);
             }
-            else if (obj is Transform tr)
-            {
-                DestroyNow(tr.gameObject);
-            }
             else if (obj is Component c)
             {
                 if (c is MonoBehaviour mb && c.gameObject.activeInHierarchy) Disable(mb);
                 DestroyComponent(c, true);
-            }
-            else
-            {
-                obj.destroyed = true;
             }
         }
 
@@ -315,8 +298,7 @@ namespace UnityEngine
             object w = c.waiting;
             if (w == null || w is WaitForEndOfFrame) return true;
             if (w is WaitForSeconds ws) return Time.time >= c.waitStart + ws.seconds;
-            if (w is WaitForSecondsRealtime wr) return Time.unscaledTime >= c.waitStartRealtime + wr.seconds;
-            if (w is CustomYieldInstruction cy) return !cy.keepWaiting;
+            if (w is WaitUntil wu) return wu.predicate();
             if (w is Coroutine inner) return inner.done;
             return true;
         }
@@ -340,7 +322,6 @@ namespace UnityEngine
             if (y is IEnumerator nested) y = c.owner.StartCoroutine(nested);
             c.waiting = y;
             c.waitStart = Time.time;
-            c.waitStartRealtime = Time.unscaledTime;
             c.startedFrame = Time.frameCount;
         }
 
@@ -410,31 +391,12 @@ namespace UnityEngine
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
 
-    public sealed class WaitForSecondsRealtime : YieldInstruction
-    {
-        internal readonly float seconds;
-        public WaitForSecondsRealtime(float seconds) { this.seconds = seconds; }
-    }
-
     public sealed class WaitForEndOfFrame : YieldInstruction { }
 
-    public abstract class CustomYieldInstruction
+    public sealed class WaitUntil
     {
-        public abstract bool keepWaiting { get; }
-    }
-
-    public sealed class WaitUntil : CustomYieldInstruction
-    {
-        readonly Func<bool> predicate;
+        internal readonly Func<bool> predicate;
         public WaitUntil(Func<bool> predicate) { this.predicate = predicate; }
-        public override bool keepWaiting { get { return !predicate(); } }
-    }
-
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        readonly Func<bool> predicate;
-        public WaitWhile(Func<bool> predicate) { this.predicate = predicate; }
-        public override bool keepWaiting { get { return predicate(); } }
     }
 
     public sealed class Coroutine : YieldInstruction
@@ -443,7 +405,7 @@ namespace UnityEngine
         internal IEnumerator routine;
         internal string methodName;
         internal object waiting;
-        internal float waitStart, waitStartRealtime;
+        internal float waitStart;
         internal int startedFrame;
         internal bool done;
     }
@@ -453,13 +415,10 @@ namespace UnityEngine
         [NonSerialized] internal bool awoken, started, onEnableCalled;
 
         public Coroutine StartCoroutine(IEnumerator routine) { return Begin(routine, null); }
-        public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
-        public Coroutine StartCoroutine(string methodName, object value)
+        public Coroutine StartCoroutine(string methodName)
         {
             MethodInfo m = Callbacks.Find(GetType(), methodName);
-            if (m == null) return null;
-            IEnumerator e = (IEnumerator)m.Invoke(this, m.GetParameters().Length == 0 ? null : new[] { value });
-            return Begin(e, methodName);
+            return m == null ? null : Begin((IEnumerator)m.Invoke(this, null), methodName);
         }
 
         Coroutine Begin(IEnumerator routine, string methodName)
@@ -472,9 +431,7 @@ namespace UnityEngine
         }
 
         public void StopCoroutine(IEnumerator routine) { EngineHost.StopCoroutines(this, c => c.routine == routine); }
-        public void StopCoroutine(Coroutine routine) { EngineHost.StopCoroutines(this, c => c == routine); }
         public void StopCoroutine(string methodName) { EngineHost.StopCoroutines(this, c => c.methodName == methodName); }
-        public void StopAllCoroutines() { EngineHost.StopCoroutines(this, null); }
 
         /// <summary>Calls the named method after time seconds of scaled time.</summary>
         public void Invoke(string methodName, float time) { InvokeRepeating(methodName, time, 0f); }
@@ -482,9 +439,7 @@ namespace UnityEngine
         {
             EngineHost.invokes.Add(new EngineHost.InvokeEntry { target = this, method = methodName, due = Time.time + time, repeat = repeatRate });
         }
-        public void CancelInvoke() { EngineHost.invokes.RemoveAll(i => i.target == this); }
         public void CancelInvoke(string methodName) { EngineHost.invokes.RemoveAll(i => i.target == this && i.method == methodName); }
-        public bool IsInvoking() { return EngineHost.invokes.Any(i => i.target == this); }
         public bool IsInvoking(string methodName) { return EngineHost.invokes.Any(i => i.target == this && i.method == methodName); }
 
         public static void print(object message) { Debug.Log(message); }
@@ -494,17 +449,13 @@ namespace UnityEngine
     {
         public static float deltaTime { get; private set; }
         public static float smoothDeltaTime { get { return deltaTime; } }
-        public static float unscaledDeltaTime { get; private set; }
-        public static float fixedDeltaTime { get; set; } = 0.02f;
         public static float time { get; private set; }
-        public static float unscaledTime { get; private set; }
-        public static float realtimeSinceStartup { get { return unscaledTime; } }
         public static int frameCount { get; private set; }
         public static float timeScale { get; set; } = 1f;
 
         internal static void Reset()
         {
-            deltaTime = unscaledDeltaTime = time = unscaledTime = 0f;
+            deltaTime = time = 0f;
             frameCount = 0;
             timeScale = 1f;
         }
@@ -512,30 +463,24 @@ namespace UnityEngine
         internal static void Advance(float dt)
         {
             frameCount++;
-            unscaledDeltaTime = dt;
-            unscaledTime += dt;
             deltaTime = dt * timeScale;
             time += deltaTime;
         }
     }
 
-    public enum KeyCode { None, Escape, Space, Return, Backspace, Mouse0 }
+    public enum KeyCode { None, Escape }
 
     /// <summary>Fed by the host: the finger (mouse button 0) and keys.</summary>
     public static class Input
     {
         public static Vector3 mousePosition { get; private set; }
         static bool held;
-        internal static bool mouseDownThisFrame, mouseUpThisFrame;
+        internal static bool mouseDownThisFrame;
         static readonly HashSet<KeyCode> keysUp = new HashSet<KeyCode>();
 
         public static bool GetMouseButton(int button) { return button == 0 && held; }
         public static bool GetMouseButtonDown(int button) { return button == 0 && mouseDownThisFrame; }
-        public static bool GetMouseButtonUp(int button) { return button == 0 && mouseUpThisFrame; }
         public static bool GetKeyUp(KeyCode key) { return keysUp.Contains(key); }
-        public static bool GetKeyDown(KeyCode key) { return false; }
-        public static bool GetKey(KeyCode key) { return false; }
-        public static int touchCount { get { return held ? 1 : 0; } }
 
         /// <summary>Host: the finger touches (or moves to) a screen point.</summary>
         public static void HostPointer(Vector3 screenPoint)
@@ -545,17 +490,13 @@ namespace UnityEngine
             mousePosition = screenPoint;
         }
         /// <summary>Host: the finger leaves the screen.</summary>
-        public static void HostRelease()
-        {
-            if (held) mouseUpThisFrame = true;
-            held = false;
-        }
+        public static void HostRelease() { held = false; }
         /// <summary>Host: a key is released in the next frame.</summary>
         public static void HostKeyUp(KeyCode key) { keysUp.Add(key); }
 
         internal static void EndFrame()
         {
-            mouseDownThisFrame = mouseUpThisFrame = false;
+            mouseDownThisFrame = false;
             keysUp.Clear();
         }
         internal static void Reset()
@@ -577,6 +518,5 @@ namespace UnityEngine
         public static int width { get; set; } = 1080;
         public static int height { get; set; } = 1920;
         public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
-        public static float dpi { get { return 420f; } }
     }
 }

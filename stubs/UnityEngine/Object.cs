@@ -32,18 +32,15 @@ namespace UnityEngine
         public override int GetHashCode() { return instanceId; }
         public override string ToString() { return name; }
 
-        public static T Instantiate<T>(T original) where T : Object { return (T)Cloner.Instantiate(original, null, null, null, true); }
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Cloner.Instantiate(original, position, rotation, null, true); }
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object { return (T)Cloner.Instantiate(original, position, rotation, parent, true); }
-        public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Cloner.Instantiate(original, null, null, parent, false); }
-        public static T Instantiate<T>(T original, Transform parent, bool instantiateInWorldSpace) where T : Object { return (T)Cloner.Instantiate(original, null, null, parent, instantiateInWorldSpace); }
+        /// <summary>Copies a game object (the scripts instantiate prefabs only), at the prefab's place or at position.</summary>
+        public static T Instantiate<T>(T original) where T : Object { return (T)(Object)Cloner.Instantiate(original as GameObject, null, null); }
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)(Object)Cloner.Instantiate(original as GameObject, position, rotation); }
 
         /// <summary>Takes effect at the end of the frame (or after t seconds of scaled time).</summary>
         public static void Destroy(Object obj, float t = 0f) { EngineHost.QueueDestroy(obj, t); }
-        public static void DestroyImmediate(Object obj) { EngineHost.DestroyNow(obj); }
+        /// <summary>The host loads one scene and never unloads it, so every object already stays.</summary>
         public static void DontDestroyOnLoad(Object target) { }
 
-        public static T FindObjectOfType<T>() where T : Object { return FindObjectsOfType<T>().FirstOrDefault(); }
         public static T[] FindObjectsOfType<T>() where T : Object
         {
             return EngineHost.objects.Where(g => !g.destroyed && g.activeInHierarchy)
@@ -57,11 +54,8 @@ namespace UnityEngine
         [NonSerialized] internal readonly List<Component> components = new List<Component>();
         [NonSerialized] internal bool selfActive = true;
         public string tag { get; set; } = "Untagged";
-        public int layer { get; set; }
         public Transform transform { get; private set; }
 
-        public GameObject() : this("New Game Object") { }
-        public GameObject(string name) : this(name, new Type[0]) { }
         public GameObject(string name, params Type[] components)
         {
             this.name = name;
@@ -115,22 +109,16 @@ namespace UnityEngine
             return null;
         }
         public T[] GetComponents<T>() { return components.Where(c => !c.destroyed && c is T).Cast<T>().ToArray(); }
-        public T GetComponentInChildren<T>() { return transform.GetComponentInChildren<T>(); }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return transform.GetComponentsInChildren<T>(includeInactive); }
 
-        public bool CompareTag(string t) { return tag == t; }
-
         /// <summary>Calls the named method on every script of this object that has one.</summary>
-        public void SendMessage(string methodName) { SendMessage(methodName, null); }
-        public void SendMessage(string methodName, object value)
+        public void SendMessage(string methodName)
         {
             foreach (Component c in components.ToArray())
             {
                 if (c is MonoBehaviour mb && !mb.destroyed)
                 {
-                    MethodInfo m = Callbacks.Find(mb.GetType(), methodName);
-                    if (m == null) continue;
-                    EngineHost.Call(mb, m, m.GetParameters().Length == 0 ? null : new[] { value });
+                    EngineHost.CallNamed(mb, methodName);
                 }
             }
         }
@@ -139,11 +127,6 @@ namespace UnityEngine
         public static GameObject[] FindGameObjectsWithTag(string tag)
         {
             return EngineHost.objects.Where(g => !g.destroyed && g.tag == tag && g.activeInHierarchy).ToArray();
-        }
-        public static GameObject FindWithTag(string tag) { return FindGameObjectsWithTag(tag).FirstOrDefault(); }
-        public static GameObject Find(string name)
-        {
-            return EngineHost.objects.FirstOrDefault(g => !g.destroyed && g.name == name && g.activeInHierarchy);
         }
 
         public GameObject gameObject { get { return this; } }
@@ -158,27 +141,11 @@ namespace UnityEngine
         public override string name { get { return go != null ? go.name : base.name; } set { if (go != null) go.name = value; else base.name = value; } }
 
         public T GetComponent<T>() { return go.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return go.GetComponent(type); }
         public T[] GetComponents<T>() { return go.GetComponents<T>(); }
-        public T GetComponentInChildren<T>() { return transform.GetComponentInChildren<T>(); }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return transform.GetComponentsInChildren<T>(includeInactive); }
-        public T GetComponentInParent<T>()
-        {
-            for (Transform t = transform; t != null; t = t.parentT)
-            {
-                T c = t.gameObject.GetComponent<T>();
-                if (c != null) return c;
-            }
-            return default(T);
-        }
-        public bool CompareTag(string t) { return go.tag == t; }
-        public void SendMessage(string methodName) { go.SendMessage(methodName); }
-        public void SendMessage(string methodName, object value) { go.SendMessage(methodName, value); }
     }
 
-    public enum Space { World, Self }
-
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         [NonSerialized] internal Transform parentT;
         [NonSerialized] internal readonly List<Transform> children = new List<Transform>();
@@ -201,11 +168,6 @@ namespace UnityEngine
             set { localRot = (parentT == null ? value : Quaternion.Inverse(parentT.rotation) * value).Normalized(); }
         }
         public Vector3 lossyScale { get { return parentT == null ? localScl : Vector3.Scale(parentT.lossyScale, localScl); } }
-        public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-        public Vector3 localEulerAngles { get { return localRot.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
-        public Vector3 up { get { return rotation * Vector3.up; } }
-        public Vector3 right { get { return rotation * Vector3.right; } }
-        public Vector3 forward { get { return rotation * Vector3.forward; } }
 
         public Vector3 TransformPoint(Vector3 p) { return position + rotation * Vector3.Scale(lossyScale, p); }
         public Vector3 InverseTransformPoint(Vector3 p)
@@ -214,26 +176,12 @@ namespace UnityEngine
             Vector3 q = Quaternion.Inverse(rotation) * (p - position);
             return new Vector3(s.x == 0 ? 0 : q.x / s.x, s.y == 0 ? 0 : q.y / s.y, s.z == 0 ? 0 : q.z / s.z);
         }
-        public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
 
-        /// <summary>Moves along the transform's own axes (Space.Self), unscaled.</summary>
-        public void Translate(Vector3 translation) { Translate(translation, Space.Self); }
-        public void Translate(Vector3 translation, Space relativeTo)
-        {
-            position = position + (relativeTo == Space.Self ? rotation * translation : translation);
-        }
-        public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z)); }
-        public void Rotate(Vector3 eulers) { Rotate(eulers, Space.Self); }
-        public void Rotate(Vector3 eulers, Space relativeTo)
-        {
-            Quaternion q = Quaternion.Euler(eulers);
-            if (relativeTo == Space.Self) localRotation = localRot * q;
-            else rotation = q * rotation;
-        }
-        public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
+        /// <summary>Moves along the transform's own axes, unscaled.</summary>
+        public void Translate(Vector3 translation) { position = position + rotation * translation; }
+        public void Rotate(Vector3 eulers) { localRotation = localRot * Quaternion.Euler(eulers); }
 
         public Transform parent { get { return parentT; } set { SetParent(value); } }
-        public Transform root { get { Transform t = this; while (t.parentT != null) t = t.parentT; return t; } }
         public int childCount { get { return children.Count; } }
         public Transform GetChild(int index) { return children[index]; }
         public int GetSiblingIndex() { return parentT == null ? 0 : parentT.children.IndexOf(this); }
@@ -244,9 +192,6 @@ namespace UnityEngine
             parentT.children.Insert(Math.Max(0, Math.Min(index, parentT.children.Count)), this);
         }
         public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
-        public void SetAsFirstSibling() { SetSiblingIndex(0); }
-        public Transform Find(string n) { return children.FirstOrDefault(c => c.gameObject.name == n); }
-        public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
 
         public void SetParent(Transform newParent) { SetParent(newParent, true); }
         public void SetParent(Transform newParent, bool worldPositionStays)
@@ -276,16 +221,6 @@ namespace UnityEngine
             {
                 foreach (Transform d in c.SelfAndDescendants()) yield return d;
             }
-        }
-        internal T GetComponentInChildren<T>()
-        {
-            foreach (Transform t in SelfAndDescendants())
-            {
-                if (!t.gameObject.activeInHierarchy) continue;
-                T c = t.gameObject.GetComponent<T>();
-                if (c != null) return c;
-            }
-            return default(T);
         }
         internal T[] GetComponentsInChildren<T>(bool includeInactive)
         {
@@ -324,26 +259,15 @@ namespace UnityEngine
         public bool isActiveAndEnabled { get { return isEnabled && gameObject != null && gameObject.activeInHierarchy; } }
     }
 
-    public class ScriptableObject : Object
-    {
-        public static T CreateInstance<T>() where T : ScriptableObject { return (T)Activator.CreateInstance(typeof(T), true); }
-    }
+    public class ScriptableObject : Object { }
 
     /// <summary>Copies a game object with its children and components, pointing the references inside the
     /// copy at the copy.</summary>
     static class Cloner
     {
-        internal static Object Instantiate(Object original, Vector3? position, Quaternion? rotation, Transform parent, bool worldSpace)
+        internal static GameObject Instantiate(GameObject source, Vector3? position, Quaternion? rotation)
         {
-            if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
-            if (original is ScriptableObject so)
-            {
-                Object copy = (Object)Activator.CreateInstance(so.GetType(), true);
-                foreach (FieldInfo f in Fields(so.GetType())) f.SetValue(copy, f.GetValue(so));
-                copy.name = so.name + "(Clone)";
-                return copy;
-            }
-            GameObject source = original is Component comp ? comp.gameObject : (GameObject)original;
+            if (source == null) throw new ArgumentException("The Object you want to instantiate is null.");
             var map = new Dictionary<Object, Object>();
             bool loading = EngineHost.loading;
             EngineHost.loading = true;
@@ -356,26 +280,15 @@ namespace UnityEngine
                 {
                     if (pair.Key is Component from && !(from is Transform)) CopyFields(from, (Component)pair.Value, map);
                 }
-                Transform t = clone.transform;
-                if (parent != null)
-                {
-                    t.parentT = parent;
-                    parent.children.Add(t);
-                }
-                if (worldSpace && parent != null && !position.HasValue)
-                {
-                    t.position = source.transform.position;
-                    t.rotation = source.transform.rotation;
-                }
-                if (position.HasValue) t.position = position.Value;
-                if (rotation.HasValue) t.rotation = rotation.Value;
+                if (position.HasValue) clone.transform.position = position.Value;
+                if (rotation.HasValue) clone.transform.rotation = rotation.Value;
             }
             finally
             {
                 EngineHost.loading = loading;
             }
             if (clone.activeInHierarchy && !loading) EngineHost.ActiveChanged(clone, true);
-            return original is Component c2 ? map[c2] : clone;
+            return clone;
         }
 
         static GameObject Copy(GameObject source, Dictionary<Object, Object> map)
@@ -383,7 +296,6 @@ namespace UnityEngine
             GameObject go = new GameObject(source.name, source.transform is RectTransform ? new[] { typeof(RectTransform) } : new Type[0]);
             map[source] = go;
             go.tag = source.tag;
-            go.layer = source.layer;
             go.selfActive = source.selfActive;
             Transform st = source.transform, t = go.transform;
             map[st] = t;

@@ -50,7 +50,6 @@ namespace UnityEngine
     public struct ContactPoint
     {
         public Vector3 point;
-        public Collider thisCollider, otherCollider;
     }
 
     public class Collision
@@ -59,7 +58,6 @@ namespace UnityEngine
         public GameObject gameObject { get { return collider.gameObject; } }
         public Transform transform { get { return collider.transform; } }
         public ContactPoint[] contacts { get; internal set; }
-        public Vector3 relativeVelocity { get { return Vector3.zero; } }
     }
 
     public struct RaycastHit
@@ -139,15 +137,15 @@ namespace UnityEngine
                 }
                 else
                 {
-                    Send(e.a.gameObject, e.kind, MakeCollision(e.b, e.a, e.point));
-                    if (e.a.Live && e.b.Live) Send(e.b.gameObject, e.kind, MakeCollision(e.a, e.b, e.point));
+                    Send(e.a.gameObject, e.kind, MakeCollision(e.b, e.point));
+                    if (e.a.Live && e.b.Live) Send(e.b.gameObject, e.kind, MakeCollision(e.a, e.point));
                 }
             }
         }
 
-        static Collision MakeCollision(Collider other, Collider self, Vector3 point)
+        static Collision MakeCollision(Collider other, Vector3 point)
         {
-            return new Collision { collider = other, contacts = new[] { new ContactPoint { point = point, thisCollider = self, otherCollider = other } } };
+            return new Collision { collider = other, contacts = new[] { new ContactPoint { point = point } } };
         }
 
         static void Send(GameObject go, string method, object arg)

@@ -56,19 +56,13 @@ namespace UnityEngine
 
         public static bool HasKey(string key) { return Values.ContainsKey(key); }
         public static void DeleteKey(string key) { if (Values.Remove(key)) Save(); }
-        public static void DeleteAll() { Values.Clear(); Save(); }
         public static void SetInt(string key, int value) { Set(key, value); }
-        public static void SetFloat(string key, float value) { Set(key, value); }
         public static void SetString(string key, string value) { Set(key, value); }
 
         /// <summary>A missing key or one of another kind reads as the default, as in the engine.</summary>
         public static int GetInt(string key, int defaultValue = 0)
         {
             return Values.TryGetValue(key, out JsonElement e) && e.ValueKind == JsonValueKind.Number && e.TryGetInt32(out int v) ? v : defaultValue;
-        }
-        public static float GetFloat(string key, float defaultValue = 0f)
-        {
-            return Values.TryGetValue(key, out JsonElement e) && e.ValueKind == JsonValueKind.Number ? e.GetSingle() : defaultValue;
         }
         public static string GetString(string key, string defaultValue = "")
         {
@@ -88,8 +82,6 @@ namespace UnityEngine
         }
 
         internal static void ClearCache() { cache.Clear(); }
-
-        public static T Load<T>(string path) where T : Object { return Load(path) as T; }
 
         public static Object Load(string path)
         {
@@ -142,7 +134,7 @@ namespace UnityEngine
         }
     }
 
-    public enum RuntimePlatform { OSXEditor, OSXPlayer, WindowsPlayer, WindowsEditor, IPhonePlayer, Android, LinuxPlayer, LinuxEditor }
+    public enum RuntimePlatform { WindowsPlayer, IPhonePlayer, Android }
 
     /// <summary>Application services, recorded: OpenURL keeps the address, Quit is noted.</summary>
     public static class Application
@@ -150,7 +142,6 @@ namespace UnityEngine
         public static RuntimePlatform platform { get; set; } = RuntimePlatform.Android;
         public static string identifier { get; set; } = "com.example.game";
         public static bool runInBackground { get; set; }
-        public static bool isPlaying { get { return true; } }
         public static readonly List<string> openedUrls = new List<string>();
         public static bool quitRequested { get; private set; }
         public static void OpenURL(string url) { openedUrls.Add(url); }
@@ -215,9 +206,7 @@ namespace UnityEngine
             if (unityLogger.logEnabled) Console.Error.WriteLine(kind + message);
         }
         public static void Log(object message) { Write("", message); }
-        public static void LogWarning(object message) { Write("warning: ", message); }
         public static void LogError(object message) { Write("error: ", message); }
-        public static void LogException(Exception e) { Write("exception: ", e); }
     }
 
     [AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
@@ -266,10 +255,7 @@ namespace UnityEngine.Events
     public class UnityEvent : UnityEventBase
     {
         readonly List<UnityAction> listeners = new List<UnityAction>();
-        public int listenerCount { get { return listeners.Count; } }
         public void AddListener(UnityAction call) { listeners.Add(call); }
-        public void RemoveListener(UnityAction call) { listeners.Remove(call); }
-        public void RemoveAllListeners() { listeners.Clear(); }
         public void Invoke() { foreach (UnityAction a in listeners.ToArray()) a(); }
     }
 }

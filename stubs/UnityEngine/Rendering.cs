@@ -7,53 +7,31 @@ namespace UnityEngine
     /// <summary>A named blank placeholder picture, one world unit square.</summary>
     public class Sprite : Object
     {
-        public Sprite() { }
         public Sprite(string name) { this.name = name; }
         public Bounds bounds { get { return new Bounds(Vector3.zero, new Vector3(1, 1, 0)); } }
-        public static Sprite Named(string name) { return name == null ? null : new Sprite(name); }
     }
 
     public class Texture : Object
     {
-        public Texture() { }
         public Texture(string name) { this.name = name; }
     }
 
-    public class Material : Object
-    {
-        public Color color = Color.white;
-    }
-
-    public class Renderer : Component
-    {
-        public bool enabled = true;
-        public int sortingOrder;
-        public Material material = new Material();
-    }
-
-    public class SpriteRenderer : Renderer
+    public class SpriteRenderer : Component
     {
         public Sprite sprite;
         public Color color = Color.white;
-        public bool flipX, flipY;
     }
-
-    public class MeshRenderer : Renderer { }
 
     public class TextMesh : Component
     {
         public string text = "";
         public Color color = Color.white;
         public int fontSize;
-        public float characterSize = 1f;
     }
 
     public class ParticleSystem : Component
     {
         public Color startColor = Color.white;
-        public bool isPlaying { get; private set; } = true;
-        public void Play() { isPlaying = true; }
-        public void Stop() { isPlaying = false; }
     }
 
     /// <summary>Records the states it is told to play.</summary>
@@ -62,19 +40,13 @@ namespace UnityEngine
         public string currentState { get; private set; }
         public readonly List<string> played = new List<string>();
         public void Play(string stateName) { currentState = stateName; played.Add(stateName); }
-        public void SetTrigger(string name) { played.Add(name); }
     }
 
     /// <summary>Counts its plays.</summary>
     public class AudioSource : Behaviour
     {
-        public float pitch = 1f;
-        public float volume = 1f;
-        public bool mute;
         public int playCount { get; private set; }
-        public bool isPlaying { get; private set; }
-        public void Play() { playCount++; isPlaying = true; }
-        public void Stop() { isPlaying = false; }
+        public void Play() { playCount++; }
     }
 
     public static class AudioListener
@@ -86,7 +58,6 @@ namespace UnityEngine
     {
         public bool orthographic = true;
         public float orthographicSize = 5f;
-        public float fieldOfView = 60f;
         public Color backgroundColor = Color.black;
 
         /// <summary>The enabled camera tagged MainCamera on an active object.</summary>

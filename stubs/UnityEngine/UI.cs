@@ -10,8 +10,7 @@ namespace UnityEngine
     {
         public Vector3 position;
         public Color32 color;
-        public Vector2 uv0;
-        public static UIVertex simpleVert { get { return new UIVertex { color = Color.white }; } }
+
     }
 }
 
@@ -72,21 +71,17 @@ namespace UnityEngine.UI
     public class Image : Graphic
     {
         public Sprite sprite;
-        public float fillAmount = 1f;
     }
 
     public class Slider : MonoBehaviour
     {
         public float value;
-        public float minValue = 0f;
-        public float maxValue = 1f;
     }
 
     public class Button : MonoBehaviour
     {
         public class ButtonClickedEvent : UnityEvent { }
         public ButtonClickedEvent onClick = new ButtonClickedEvent();
-        public bool interactable = true;
     }
 
     public abstract class BaseMeshEffect : MonoBehaviour
@@ -102,7 +97,6 @@ namespace UnityEngine.UI
 
         public int currentVertCount { get { return verts.Count; } }
         public void AddVert(Vector3 position, Color32 color) { verts.Add(new UIVertex { position = position, color = color }); }
-        public void AddVert(UIVertex v) { verts.Add(v); }
         public void AddTriangle(int a, int b, int c) { indices.Add(a); indices.Add(b); indices.Add(c); }
         public void PopulateUIVertex(ref UIVertex vertex, int i) { vertex = verts[i]; }
         public void SetUIVertex(UIVertex vertex, int i) { verts[i] = vertex; }

@@ -24,10 +24,9 @@ public static class VoodooSauce
 
     /// <summary>
     /// Analytics calls in order: "OnGameStarted", "OnGameFinished(True, 42.5)",
-    /// "TrackCustomEvent(name)". The last custom event's values are in lastCustomEventData.
+    /// "TrackCustomEvent(name)".
     /// </summary>
     public static readonly List<string> trackedEvents = new List<string>();
-    public static Dictionary<string, object> lastCustomEventData;
 
     /// <summary>
     /// The A/B cohort: env var GAME_COHORT, read at each call; "" when unset.
@@ -176,6 +175,5 @@ public static class VoodooSauce
     public static void TrackCustomEvent(string eventName, Dictionary<string, object> eventProperties)
     {
         trackedEvents.Add("TrackCustomEvent(" + eventName + ")");
-        lastCustomEventData = eventProperties;
     }
 }

@@ -29,14 +29,12 @@ public class iOSHapticFeedback
     }
 
     /// <summary>
-    /// The most recent feedback and how many were triggered in all.
+    /// The most recent feedback.
     /// </summary>
     public iOSFeedbackType lastFeedback;
-    public int triggerCount;
 
     public void Trigger(iOSFeedbackType feedbackType)
     {
         lastFeedback = feedbackType;
-        triggerCount++;
     }
 }
