@@ -47,6 +47,7 @@ public class BallData : ScriptableObject
     public string NotificationText;
 
     public int giftComesAfterNumberOfGame;
+    public int giftTimeLimitInSeconds;
     public int doubleCoinsComesAfterNumberOfGame;
 
     public int showAdsAfterGame;

@@ -71,7 +71,6 @@ public class PlatfromController : MonoBehaviour
     /// Free space between two rows, in world units.
     /// </summary>
     public float rowGap = 3f;
-    public int giftTimeLimitInSeconds = 300;
 
     /// <summary>
     /// Line number to the summed starting counts of its broken blocks (the line bonus).
@@ -150,7 +149,7 @@ public class PlatfromController : MonoBehaviour
         UIManager._instance.totalCoin.text = UIManager._instance.GetAbreviation(UIManager._instance.GetPlayerPrefsValue(GamePlayerPrefs.totalCoin.ToString()));
         UIManager._instance.totalGemsHomescreen.text = UIManager._instance.GetAbreviation(UIManager._instance.GetPlayerPrefsValue(GamePlayerPrefs.totalGems.ToString()));
         Camera.main.backgroundColor = levelSystemData.homeScreenColor;
-        SpinTimerManager.Instance.timeLimitInSeconds = giftTimeLimitInSeconds;
+        SpinTimerManager.Instance.timeLimitInSeconds = SpinTimerManager.Instance.ballData.giftTimeLimitInSeconds;
         SpinTimerManager.Instance.StartTime();
     }
 
