@@ -67,7 +67,11 @@ public class PurchaseTests
         first.Do("wait 3", "press SpinTimerManager.CollectGift");
         Assert.Equal("00:04:56", UIManager._instance.showTimer.text);
 
-        using var g = ComeBackLater(first, "");
+        first.Do("quit");
+        var again = new TestGame(prefsFile: first.prefsFile);
+        Assert.Matches("00:04:5[45]", UIManager._instance.showTimer.text);
+
+        using var g = ComeBackLater(again, "");
         Assert.False(UIManager._instance.showTimer.gameObject.activeSelf);
         g.Do("press SpinTimerManager.CollectGift", "wait 1.5");
         Assert.True(UIManager._instance.showTimer.gameObject.activeSelf);
