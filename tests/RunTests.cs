@@ -49,6 +49,26 @@ public class RunTests
     }
 
     [Fact]
+    public void RestartFromGameOver_ABossBlockAtTheNewTanksPlaceIsGoneBeforeTheNextFrame()
+    {
+        using var g = new TestGame();
+        g.Do("press UIManager.OnHomeScreen", "drag 540", "wait 5", "drag 700");
+        WaitUntil(g, () => Tank == null, 3);
+        g.Do("wait 1");
+        Platfrom block = Blocks().First();
+        block.bossblock = true;
+        // Just above the new tank after the blocks' next fall step: its first upward cast would find it.
+        float fall = PlatfromController._instance.levelSystemData.numberOfLevels[0].blockMoveSpeed / 60f;
+        Vector3 spawn = PlatfromController._instance.player1.transform.position;
+        Collider box = block.GetComponent<Collider>();
+        block.transform.position += spawn + Vector3.up * (0.32f + fall) - new Vector3(box.bounds.center.x, box.bounds.min.y, 0);
+
+        g.Do("press UIManager.OnHomeScreen", "wait 2");
+        Assert.NotNull(Tank);
+        Assert.False(UIManager._instance.gameOver.activeSelf);
+    }
+
+    [Fact]
     public void PowerUp_FallsAndIsCollectedByTheTank()
     {
         using var g = new TestGame();

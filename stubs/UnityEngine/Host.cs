@@ -91,6 +91,9 @@ namespace UnityEngine
         /// <summary>One frame of dt seconds (scaled by Time.timeScale for the game).</summary>
         public static void Frame(float dt = 1f / 60f)
         {
+            // What a command destroyed between frames (a button press, which the engine handles inside a
+            // frame) is gone before this frame starts or updates anything.
+            ProcessDestroys();
             Time.Advance(dt);
             foreach (MonoBehaviour mb in behaviours.ToArray())
             {
