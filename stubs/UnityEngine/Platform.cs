@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine (not the engine itself): saved values (PlayerPrefs, kept in a file whose path
 // is a setting), data loading (Resources, from the JSON files under src/Resources), the application and
-// device services (recorded, not performed), logging and the attributes the scripts use.
+// device services (recorded and said on the console, not performed), logging and the attributes the scripts use.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -144,8 +144,8 @@ namespace UnityEngine
         public static bool runInBackground { get; set; }
         public static readonly List<string> openedUrls = new List<string>();
         public static bool quitRequested { get; private set; }
-        public static void OpenURL(string url) { openedUrls.Add(url); }
-        public static void Quit() { quitRequested = true; }
+        public static void OpenURL(string url) { openedUrls.Add(url); Console.WriteLine("[device] opened " + url); }
+        public static void Quit() { quitRequested = true; Console.WriteLine("[device] the app is asked to quit"); }
         internal static void Reset()
         {
             openedUrls.Clear();
@@ -168,7 +168,7 @@ namespace UnityEngine
     public static class Social
     {
         public static int leaderboardShown { get; private set; }
-        public static void ShowLeaderboardUI() { leaderboardShown++; }
+        public static void ShowLeaderboardUI() { leaderboardShown++; Console.WriteLine("[device] leaderboard shown"); }
     }
 
     /// <summary>Android's Java bridge: calls are recorded.</summary>
@@ -183,8 +183,12 @@ namespace UnityEngine
             if (typeof(T) == typeof(AndroidJavaObject)) return (T)(object)new AndroidJavaObject(className + "." + fieldName);
             return default(T);
         }
-        public T Call<T>(string methodName, params object[] args) { calls.Add(className + "." + methodName); return default(T); }
-        public void Call(string methodName, params object[] args) { calls.Add(className + "." + methodName); }
+        public T Call<T>(string methodName, params object[] args) { Call(methodName, args); return default(T); }
+        public void Call(string methodName, params object[] args)
+        {
+            calls.Add(className + "." + methodName);
+            Console.WriteLine("[device] " + className + "." + methodName + (methodName == "moveTaskToBack" ? ": the app moves to the background" : ""));
+        }
     }
 
     public class AndroidJavaClass : AndroidJavaObject

@@ -1,5 +1,6 @@
 // Stand-in for the ad/analytics/A-B/purchase/consent SDK: a plain replacement so the game's scripts
 // run; not the real SDK. Billing never pays here: only a test's own PayNextPurchaseForTest call can.
+// What the player would see (ads, consent, purchases' answers, analytics events) is said on the console.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -51,14 +52,17 @@ public static class VoodooSauce
         _payNextPurchase = false;
         if (_purchaseDelegate == null)
         {
+            Say("purchase " + productId + ": no purchase delegate registered, no answer");
             return;
         }
         if (pay)
         {
+            Say("purchase " + productId + ": paid");
             _purchaseDelegate.OnPurchaseComplete(productId);
         }
         else
         {
+            Say("purchase " + productId + ": refused by billing (" + PurchaseFailureReason.PaymentDeclined + ")");
             _purchaseDelegate.OnPurchaseFailure(productId, PurchaseFailureReason.PaymentDeclined);
         }
     }
@@ -76,6 +80,7 @@ public static class VoodooSauce
     /// </summary>
     public static void RestorePurchases()
     {
+        Say("restore purchases: nothing was bought through a store");
     }
 
     public static bool IsPremium()
@@ -86,11 +91,13 @@ public static class VoodooSauce
     public static void EnablePremium()
     {
         PlayerPrefs.SetInt(PremiumKey, 1);
+        Say("premium on");
     }
 
     public static void ShowBanner(Action onComplete)
     {
         bannerShown = true;
+        Say("banner shown");
         if (onComplete != null)
         {
             onComplete();
@@ -100,11 +107,13 @@ public static class VoodooSauce
     public static void HideBanner()
     {
         bannerShown = false;
+        Say("banner hidden");
     }
 
     public static void ShowInterstitial(Action onComplete)
     {
         interstitialsShown++;
+        Say("interstitial shown");
         if (onComplete != null)
         {
             onComplete();
@@ -117,6 +126,7 @@ public static class VoodooSauce
     public static void ShowRewardedVideo(Action<bool> onComplete)
     {
         rewardedVideosShown++;
+        Say("rewarded video shown: watched to the end");
         if (onComplete != null)
         {
             onComplete(true);
@@ -142,6 +152,7 @@ public static class VoodooSauce
     public static void ShowGDPRSettings(Action onClosed)
     {
         gdprSettingsShownCount++;
+        Say("consent settings shown");
         if (onClosed != null)
         {
             onClosed();
@@ -151,6 +162,7 @@ public static class VoodooSauce
     public static void ShowCrossPromo(Action onShown, Action onClosed)
     {
         crossPromoShown = true;
+        Say("cross promo shown");
         if (onShown != null)
         {
             onShown();
@@ -160,20 +172,32 @@ public static class VoodooSauce
     public static void HideCrossPromo()
     {
         crossPromoShown = false;
+        Say("cross promo hidden");
     }
 
     public static void OnGameStarted()
     {
-        trackedEvents.Add("OnGameStarted");
+        Track("OnGameStarted");
     }
 
     public static void OnGameFinished(bool levelComplete, float score)
     {
-        trackedEvents.Add("OnGameFinished(" + levelComplete + ", " + score.ToString(CultureInfo.InvariantCulture) + ")");
+        Track("OnGameFinished(" + levelComplete + ", " + score.ToString(CultureInfo.InvariantCulture) + ")");
     }
 
     public static void TrackCustomEvent(string eventName, Dictionary<string, object> eventProperties)
     {
-        trackedEvents.Add("TrackCustomEvent(" + eventName + ")");
+        Track("TrackCustomEvent(" + eventName + ")");
+    }
+
+    static void Track(string analyticsEvent)
+    {
+        trackedEvents.Add(analyticsEvent);
+        Say("analytics event " + analyticsEvent);
+    }
+
+    static void Say(string text)
+    {
+        Console.WriteLine("[sdk] " + text);
     }
 }
