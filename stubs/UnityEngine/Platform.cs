@@ -171,7 +171,7 @@ namespace UnityEngine
         public static void ShowLeaderboardUI() { leaderboardShown++; Console.WriteLine("[device] leaderboard shown"); }
     }
 
-    /// <summary>Android's Java bridge: calls are recorded.</summary>
+    /// <summary>Android's Java bridge: calls are recorded and said on the console.</summary>
     public class AndroidJavaObject
     {
         public static readonly List<string> calls = new List<string>();
