@@ -109,12 +109,19 @@ public class GameConsole
         return found[index];
     }
 
-    /// <summary>press Component[index].Method [argument]: what a button wired to that method does.</summary>
+    /// <summary>press Component[index].Method [argument]: what a button wired to that method does; press
+    /// Component[index].field, where the field is a Button: what that button's listeners do.</summary>
     string Press(string spec)
     {
         string[] parts = spec.Split(new[] { ' ' }, 2);
         Component target = Target(parts[0], out string rest);
         string method = rest.TrimStart('.');
+        if (target.GetType().GetField(method)?.GetValue(target) is Button button)
+        {
+            button.onClick.Invoke();
+            EngineHost.Frame();
+            return "pressed " + target.GetType().Name + "." + method + Errors();
+        }
         MethodInfo m = target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public)
             .FirstOrDefault(x => x.Name == method && x.GetParameters().Length == (parts.Length > 1 ? 1 : 0));
         if (m == null) throw new ArgumentException("no public method " + target.GetType().Name + "." + method);
