@@ -53,11 +53,12 @@ public class BallBox : MonoBehaviour {
 			// 0.
 			UIManager._instance.ballUnlockPanel.GetComponent<BallUnlockPanel> ().silder.value = (float)UIManager._instance.GetPlayerPrefsValue (PlatfromController._instance.ShopData.ballShopData [currentBall].ballUnlockMission.ToString ()) /(float) PlatfromController._instance.ShopData.ballShopData [currentBall].missionUnlockNumber;
 
-			// The button starts hidden and is shown again only for the cohorts below. "ThreeGrps"
-			// matches both branches, so its label ends up showing coinprice and both BuyBall and
-			// BuyBallGems get attached.
+			// The button starts hidden and is shown again only for the cohorts below: coins in
+			// "SkinWithPoints", gems in "IAPWithOutExtralife" and "ThreeGrps". The button is shared
+			// by every unlock panel opener, so the listeners of earlier opens are removed first.
 			UIManager._instance.ballUnlockPanel.GetComponent<BallUnlockPanel> ().purchasebttn.gameObject.SetActive (false);
-			if (VoodooSauce.GetPlayerCohort () == "SkinWithPoints" || VoodooSauce.GetPlayerCohort () == "ThreeGrps") {
+			UIManager._instance.ballUnlockPanel.GetComponent<BallUnlockPanel> ().purchasebttn.onClick.RemoveAllListeners ();
+			if (VoodooSauce.GetPlayerCohort () == "SkinWithPoints") {
 				
 				
 				UIManager._instance.ballUnlockPanel.GetComponent<BallUnlockPanel> ().purchasebttn.gameObject.SetActive (true);
@@ -133,13 +134,13 @@ public class BallBox : MonoBehaviour {
 
 				transform.parent.GetChild (i).transform.GetComponent<BallBox> ().CheckCurrentBall (i);
 			}
-			// An abbreviated balance longer than 3 characters, such as "1.2K", uses the smaller
-			// font.
-			if (ShopManager._instance.totalPoints.text.Length > 3) {
+			// An abbreviated gem balance longer than 3 characters, such as "1.2K", uses the
+			// smaller font.
+			if (ShopManager._instance.totalCoins.text.Length > 3) {
 
-				ShopManager._instance.totalPoints.fontSize = 67;
+				ShopManager._instance.totalCoins.fontSize = 67;
 			} else {
-				ShopManager._instance.totalPoints.fontSize = 78;
+				ShopManager._instance.totalCoins.fontSize = 78;
 			}
 			UIManager._instance.ballUnlockPanel.GetComponent<BallUnlockPanel> ().ONClickOnit ();
 		}

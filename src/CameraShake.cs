@@ -88,9 +88,11 @@ public class CameraShake : MonoBehaviour
 
     public void StopShake()
     {
-        // Stopping mid-shake skips the reset at the end and leaves isShakeRunning true, so later
-        // shakes do nothing.
+        // The coroutine's own reset at its end is skipped when it is stopped, so it is done here.
         StopCoroutine("WaitAndShake");
+        isShakeRunning = false;
+        transform.position = OriginalPos;
+        transform.rotation = OriginalRot;
     }
     IEnumerator WaitAndShake()
     {

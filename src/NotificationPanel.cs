@@ -8,7 +8,8 @@ public class NotificationPanel : MonoBehaviour
     public Transform shineImage;
     public float rotateSpeed;
     /// <summary>
-    /// Stays 0 when no unlock was pending, so SelectSkin then picks tank 0, skin 0.
+    /// currentSkinNumber is -1 when the panel opened with no skin unlock pending; SelectSkin then
+    /// only closes the panel.
     /// </summary>
     int currentParentTank;
     int currentSkinNumber;
@@ -23,6 +24,7 @@ public class NotificationPanel : MonoBehaviour
         // This requires at least nine tanks in ShopData. The sprite is used when no unlock is
         // pending.
         skinImage.sprite = PlatfromController._instance.ShopData.numberOfTank[8].tankSkin;
+        currentSkinNumber = -1;
 
         // Only the first pending unlock is shown. The parent and child lists are index-aligned and
         // both are cleared, so any later entries are dropped.
@@ -40,6 +42,11 @@ public class NotificationPanel : MonoBehaviour
 
     public void SelectSkin()
     {
+        if (currentSkinNumber < 0)
+        {
+            SetDeactiveObject();
+            return;
+        }
         PlayerPrefs.SetInt("SelectCurrentTank", currentParentTank);
         // The key joins the two indices as digits, for example tank 3, skin 2 gives "32".
         PlayerPrefs.SetString("SelectCurrentTankNewSkin", currentParentTank.ToString()+currentSkinNumber.ToString());

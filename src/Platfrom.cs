@@ -37,6 +37,7 @@ public class Platfrom : MonoBehaviour
     public ParticleSystem _destroyParticle;
 
     private Vector3 startTextPos;
+    private int startFontSize;
 
     public double colorValue1;
     public double colorValue2;
@@ -181,7 +182,9 @@ public class Platfrom : MonoBehaviour
         numberText.text = UIManager._instance.GetAbreviation(no);
         string aasas = numberText.text.ToString();
         // Longer abbreviations get a smaller font so they fit inside the block. Labels of three
-        // characters or fewer keep the prefab's font size.
+        // characters or fewer get the prefab's font size back.
+        if (startFontSize == 0)
+            startFontSize = numberText.fontSize;
         if (aasas.Length > 6)
         {
             numberText.fontSize = 30;
@@ -194,6 +197,10 @@ public class Platfrom : MonoBehaviour
         else if (aasas.Length > 3)
         {
             numberText.fontSize = 43;
+        }
+        else
+        {
+            numberText.fontSize = startFontSize;
         }
 
         if ((bossblock == false) && (bonusBlock == true))
@@ -692,7 +699,9 @@ transform.position, Quaternion.identity);
                     if (PlatfromController._instance._tutorialStarted == false)
                     {
 
-                        ShowPerfecttetx();
+                        // A block pooled later by Deative gets its line check there, not twice.
+                        if (!IsInvoking("Deative"))
+                            ShowPerfecttetx();
                         if (showStar == true)
                         {
 

@@ -273,9 +273,11 @@ public class ShopManager : MonoBehaviour {
             // A missionUnlockNumber of zero gives a non-finite value.
             UIManager._instance.ballUnlockPanel.GetComponent<BallUnlockPanel>().silder.value = (float)(UIManager._instance.GetPlayerPrefsValue(PlatfromController._instance.ShopData.numberOfTank[8].tankUnlockMission.ToString())) / (float)PlatfromController._instance.ShopData.numberOfTank[8].missionUnlockNumber;
 
-            // In ThreeGrps both this block and the next one run. The label ends up showing
-            // coinPrice, and both BuyTank and BuyTankGems are attached to the same button.
-            if (VoodooSauce.GetPlayerCohort() == "SkinWithPoints" || VoodooSauce.GetPlayerCohort() == "ThreeGrps")
+            // ThreeGrps buys with gems in the next block, as IAPWithOutExtralife does: the label
+            // shows coinPrice and the button runs BuyTankGems. The listeners of earlier opens are
+            // removed first.
+            UIManager._instance.ballUnlockPanel.GetComponent<BallUnlockPanel>().purchasebttn.onClick.RemoveAllListeners();
+            if (VoodooSauce.GetPlayerCohort() == "SkinWithPoints")
             {
                 UIManager._instance.ballUnlockPanel.GetComponent<BallUnlockPanel>().purchasebttn.gameObject.SetActive(true);
                 UIManager._instance.ballUnlockPanel.GetComponent<BallUnlockPanel>().totalGems.text = PlatfromController._instance.ShopData.numberOfTank[8].tankprice.ToString();
@@ -288,8 +290,6 @@ public class ShopManager : MonoBehaviour {
             {
                 UIManager._instance.ballUnlockPanel.GetComponent<BallUnlockPanel>().purchasebttn.gameObject.SetActive(true);
                 UIManager._instance.ballUnlockPanel.GetComponent<BallUnlockPanel>().totalGems.text = PlatfromController._instance.ShopData.numberOfTank[8].coinPrice.ToString();
-                // AddListener adds a handler and never replaces one, so every call of this method
-                // attaches one more handler to purchasebttn.
                 UIManager._instance.ballUnlockPanel.GetComponent<BallUnlockPanel>().purchasebttn.onClick.AddListener(_instance.tankContainer.GetChild(_instance.tankContainer.childCount - 4).transform.GetComponent<TankBox>().BuyTankGems);
             }
         }  

@@ -46,11 +46,13 @@ public class SnakePart : MonoBehaviour
         }
 
 
-        // Checked after the timer branch, so the Power ability overrides the reset to scale one.
+        // Checked after the timer branch, so the Power ability overrides the reset to scale one. Its
+        // bonus is added only on top of that reset, so it counts once and not every frame.
         if (TankController._instance.currentTankAbility == TankAbility.Power)
         {
             transform.localScale = new Vector3(powerUpScale, powerUpScale, powerUpScale);
-            PlatfromController._instance.currentPower = PlatfromController._instance.currentPower + PlatfromController._instance.startBallPower * 1.15f;
+            if (TankController._instance.timeforPowerBalls <= 0 && !PlatfromController._instance._tutorialStarted)
+                PlatfromController._instance.currentPower = PlatfromController._instance.currentPower + PlatfromController._instance.startBallPower * 1.15f;
                 
         }
    

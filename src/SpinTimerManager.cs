@@ -241,7 +241,7 @@ public class SpinTimerManager : MonoBehaviour
             UIManager._instance.SetPlayerPrefsValue(GamePlayerPrefs.totalCoin.ToString(), coin.ToString());
             UIManager._instance.totalCoin.text = UIManager._instance.GetPlayerPrefsValue(GamePlayerPrefs.totalCoin.ToString()).ToString();
 
-            SoundManager._instance.GiftAppear.Play();
+            SoundManager._instance.GiftCollect.Play();
         }
     }
 

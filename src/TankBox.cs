@@ -77,6 +77,9 @@ public class TankBox : MonoBehaviour
             // parts of it and moves the button. Without this reset, the hidden parts would stay
             // hidden on the next open.
             UIManager._instance.ballUnlockPanel.GetComponent<BallUnlockPanel>().purchasebttn.transform.GetComponent<RectTransform>().anchoredPosition = new Vector3(0, -117, 0);
+            // The button is shared by every unlock panel opener, so the listeners of earlier opens
+            // are removed before this tank's purchase is added.
+            UIManager._instance.ballUnlockPanel.GetComponent<BallUnlockPanel>().purchasebttn.onClick.RemoveAllListeners();
 
             // Tank 8 has no mission progress, so it shows only a purchase option.
             if (currentTank != 8)
@@ -99,18 +102,16 @@ public class TankBox : MonoBehaviour
                 UIManager._instance.ballUnlockPanel.GetComponent<BallUnlockPanel>().purchasebttn.transform.GetComponent<RectTransform>().anchoredPosition = new Vector3(0, -150, 0);
 
             }
-            if (VoodooSauce.GetPlayerCohort() == "SkinWithPoints" || VoodooSauce.GetPlayerCohort() == "ThreeGrps")
+            if (VoodooSauce.GetPlayerCohort() == "SkinWithPoints")
             {
                 UIManager._instance.ballUnlockPanel.GetComponent<BallUnlockPanel>().purchasebttn.gameObject.SetActive(true);
 
                 UIManager._instance.ballUnlockPanel.GetComponent<BallUnlockPanel>().totalGems.text = UIManager._instance.GetAbreviation(PlatfromController._instance.ShopData.numberOfTank[currentTank].tankprice);
-                // AddListener stacks a handler on every open. RemoveAllListeners is not called
-                // here.
                 UIManager._instance.ballUnlockPanel.GetComponent<BallUnlockPanel>().purchasebttn.onClick.AddListener(BuyTank);
 
             }
-            // The "ThreeGrps" cohort passes both checks. The second block then overwrites
-            // totalGems.text with the coin price and adds BuyTankGems to the same button.
+            // "ThreeGrps" buys with gems: the label shows the gem price (coinPrice) and the
+            // button runs BuyTankGems.
             if (VoodooSauce.GetPlayerCohort() == "IAPWithOutExtralife" || VoodooSauce.GetPlayerCohort() == "ThreeGrps")
             {
                 UIManager._instance.ballUnlockPanel.GetComponent<BallUnlockPanel>().purchasebttn.gameObject.SetActive(true);
@@ -270,8 +271,7 @@ public class TankBox : MonoBehaviour
                 long val = UIManager._instance.GetPlayerPrefsValue(GamePlayerPrefs.totalGems.ToString()) - currentTankGems;
                 SoundManager._instance.levelUp.Play();
                 UIManager._instance.SetPlayerPrefsValue(GamePlayerPrefs.totalGems.ToString(), val.ToString());
-                // The gem balance is written into totalCoins. The font-size check below reads
-                // totalPoints, which is the coin label.
+                // The gem balance is written into totalCoins, the label whose font size is set below.
                 ShopManager._instance.totalCoins.text = UIManager._instance.GetAbreviation(UIManager._instance.GetPlayerPrefsValue(GamePlayerPrefs.totalGems.ToString()));
                 PlayerPrefs.SetInt("TankAbiUnlock" + currentTank.ToString(), 1);
                 pricebttn.gameObject.SetActive(false);
@@ -296,14 +296,14 @@ public class TankBox : MonoBehaviour
                     }
                 }
                 UIManager._instance.CheckShopnotification();
-                string totalAbriviation = ShopManager._instance.totalPoints.text;
+                string totalAbriviation = ShopManager._instance.totalCoins.text;
                 if (totalAbriviation.Length > 3)
                 {
-                    ShopManager._instance.totalPoints.fontSize = 67;
+                    ShopManager._instance.totalCoins.fontSize = 67;
                 }
                 else
                 {
-                    ShopManager._instance.totalPoints.fontSize = 78;
+                    ShopManager._instance.totalCoins.fontSize = 78;
 
                 }
                 UIManager._instance.ballUnlockPanel.GetComponent<BallUnlockPanel>().ONClickOnit();

@@ -64,6 +64,7 @@ public class TankColourController : MonoBehaviour
     IEnumerator ShowSheildBlink()
     {
         float i = 0;
+        bool stopblinking = false;
         while (!stopblinking)
         {
             tankBorder.color = startColor;
@@ -79,7 +80,7 @@ public class TankColourController : MonoBehaviour
 
     IEnumerator ShowColorEffect(Color _applyThis, float timeCurrent)
     {
-        stopblinking = false;
+        bool stopblinking = false;
         tankBorder.color = startColor;
 
         float time = 0;
@@ -96,8 +97,8 @@ public class TankColourController : MonoBehaviour
         yield return new WaitUntil(() => TankController._instance.timeforPowerBalls < timeCurrent / 100 * startBlinkAfterPercentage);
         tankBorder.color = startColor;
 
-        // stopblinking is shared by all effects. A new effect resets it to false, and any effect
-        // that stops sets it to true for all of them.
+        // Each effect has its own stopblinking, so one effect ending does not cut another's
+        // blinking or its bonus short.
         while (!stopblinking)
         {
             tankBorder.color = startColor;
@@ -126,7 +127,7 @@ public class TankColourController : MonoBehaviour
     }
     IEnumerator ShowColorEffect2(Color _applyThis, float timeCurrent)
     {
-        stopblinking = false;
+        bool stopblinking = false;
         tankBorder.color = startColor;
 
         float time = 0;
@@ -165,7 +166,7 @@ public class TankColourController : MonoBehaviour
 
     IEnumerator ShowColorEffect3(Color _applyThis, float timeCurrent)
     {
-        stopblinking = false;
+        bool stopblinking = false;
         tankBorder.color = startColor;
 
         float time = 0;

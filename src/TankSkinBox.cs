@@ -129,11 +129,10 @@ public class TankSkinBox : MonoBehaviour
                 // The button stays hidden unless one of the cohort checks below shows it again.
                 UIManager._instance.ballUnlockPanel.GetComponent<BallUnlockPanel>().purchasebttn.gameObject.SetActive(false);
 
-                // "ThreeGrps" passes both checks, so the coin listener and then the gem listener
-                // are added and the label ends up showing the gem price. Listeners are added on
-                // every open and never removed here, so repeated opens add more handlers to the
-                // same button.
-                if (VoodooSauce.GetPlayerCohort() == "SkinWithPoints" || VoodooSauce.GetPlayerCohort() == "ThreeGrps")
+                // "ThreeGrps" buys with gems, like "IAPWithOutExtralife". The listeners of earlier
+                // opens are removed first, so the button runs only this skin's purchase.
+                UIManager._instance.ballUnlockPanel.GetComponent<BallUnlockPanel>().purchasebttn.onClick.RemoveAllListeners();
+                if (VoodooSauce.GetPlayerCohort() == "SkinWithPoints")
                 {
 
 
@@ -154,8 +153,8 @@ public class TankSkinBox : MonoBehaviour
 
     }
     /// <summary>
-    /// Fills the "*x" placeholder in the skin description. The count comes from the parent tank's
-    /// missionUnlockNumber, not from the skin's own value that the progress line uses.
+    /// Fills the "*x" placeholder in the skin description with the skin's own missionUnlockNumber,
+    /// the count that the progress line uses.
     /// </summary>
     public string GetDescriptionText()
     {
@@ -163,7 +162,7 @@ public class TankSkinBox : MonoBehaviour
 
 
         string ChangeString = string.Empty;
-        ChangeString = Text.Replace("*x", PlatfromController._instance.ShopData.numberOfTank[currentParentTank].missionUnlockNumber.ToString());
+        ChangeString = Text.Replace("*x", PlatfromController._instance.ShopData.numberOfTank[currentParentTank].tankNewSkins[currentSkinNumber].missionUnlockNumber.ToString());
         return ChangeString;
     }
     /// <summary>
@@ -287,16 +286,16 @@ public class TankSkinBox : MonoBehaviour
                 UIManager._instance.CheckShopnotification();
 
                 string currentPoints;
-                currentPoints = ShopManager._instance.totalPoints.text;
-                // More than three characters of the abbreviated balance switch the label to the
+                currentPoints = ShopManager._instance.totalCoins.text;
+                // More than three characters of the abbreviated gem balance switch its label to the
                 // smaller font.
                 if (currentPoints.Length > 3)
                 {
-                    ShopManager._instance.totalPoints.fontSize = 67;
+                    ShopManager._instance.totalCoins.fontSize = 67;
                 }
                 else
                 {
-                    ShopManager._instance.totalPoints.fontSize = 78;
+                    ShopManager._instance.totalCoins.fontSize = 78;
                 }
 
                 if (PlayerPrefs.GetString("SelectCurrentTankNewSkin") == currentParentTank.ToString() + currentSkinNumber.ToString())

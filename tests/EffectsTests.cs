@@ -56,6 +56,20 @@ public class EffectsTests
         g.Do("wait 3");
         Assert.Equal(0f, colours.tankBorder.color.a);
         Assert.Equal(power, PlatfromController._instance.currentPower, 3);
+
+        // The shield blinks after a power-up effect has ended, and its end cuts no power-up short.
+        g.Do("press TankColourController.ShowSheildEffect");
+        on = false;
+        for (int i = 0; i < 12; i++)
+        {
+            g.Do("wait 0.1");
+            on |= colours.tankBorder.color == colours.afterMutipleBallCollect;
+        }
+        Assert.True(on);
+        Object.Instantiate(PlatfromController._instance.powerPowerUp, PlatfromController.playersList[0].transform.position, Quaternion.identity);
+        g.Do("wait 0.1", "press TankColourController.ShowSheildEffect", "wait 5.8");
+        Assert.True(TankController._instance.timeforPowerBalls > 1);
+        Assert.Equal(power + PlatfromController._instance.startBallPower * 1.3f, PlatfromController._instance.currentPower, 3);
     }
 
     [Fact]
@@ -69,6 +83,11 @@ public class EffectsTests
         Assert.All(effects, e => Assert.True(e == null));
 
         Vector3 still = Camera.main.transform.position;
+        g.Do("press CameraShake.DoShake", "press CameraShake.StopShake");
+        Assert.True(Camera.main.transform.position == still);
+        g.Do("press CameraShake.DoShake");
+        Assert.False(Camera.main.transform.position == still);
+        g.Do("wait 1");
         for (int i = 0; i < 900 && PlatfromController.playersList.Count > 0; i++) g.Do("wait 0.1");
         Assert.Empty(PlatfromController.playersList);
         Assert.False(Camera.main.transform.position == still);

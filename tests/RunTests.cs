@@ -84,6 +84,42 @@ public class RunTests
     }
 
     [Fact]
+    public void PowerTank_AddsItsBonusOnce_AlsoWhileAPowerUpRuns()
+    {
+        using var g = new TestGame();
+        PlayerPrefs.SetInt("TankAbiUnlock1", 1);
+        PlayerPrefs.SetInt("SelectCurrentTank", 1);
+        g.Do("press UIManager.OnHomeScreen", "drag 540", "wait 1");
+        float start = PlatfromController._instance.startBallPower;
+        Assert.Equal(start * 2.15f, PlatfromController._instance.currentPower, 3);
+        UnityEngine.Object.Instantiate(PlatfromController._instance.powerPowerUp, Tank.transform.position, Quaternion.identity);
+        g.Do("wait 1");
+        Assert.True(Tank.GetComponent<TankController>().timeforPowerBalls > 0);
+        Assert.Equal(start * 3.3f, PlatfromController._instance.currentPower, 3);
+    }
+
+    [Fact]
+    public void ThreeD_ABrokenLineGivesItsBonusOnce()
+    {
+        using var g = new TestGame("3D");
+        g.Do("press UIManager.OnHomeScreen", "drag 540", "wait 2");
+        var startCount = typeof(Platfrom).GetField("startPrioity", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+        float lowest = Blocks().Min(b => b.transform.position.y);
+        Platfrom block = Blocks().Where(b => b.transform.position.y < lowest + 0.3f && !b.bonusBlock && !b.showStar && !b.nonDestroyBlock)
+            .OrderByDescending(b => (double)startCount.GetValue(b)).First();
+        double start = (double)startCount.GetValue(block);
+        Assert.True(start >= 5);
+        block.lineNumber = 999;
+        block.priorityNumber = 1;
+        g.Do("drag " + (int)(540 + block.transform.position.x * 192));
+        WaitUntil(g, () => !block.gameObject.activeSelf, 3);
+        g.Do("wait 0.1");
+        string bonus = "+" + UIManager._instance.GetAbreviation((long)start * PlatfromController._instance.levelSystemData.givePercentageForPerfect / 100);
+        Assert.Contains(UnityEngine.Object.FindObjectsOfType<CoinParticleManager>(), c => c.numberText.text == bonus);
+        Assert.False(PlatfromController._instance.storedObject.ContainsKey(999));
+    }
+
+    [Fact]
     public void BossFight_DropsInMovesFiresAndWhenKilledGivesScoreAndCountsTheSkinMission()
     {
         using var g = new TestGame();

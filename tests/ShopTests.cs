@@ -84,7 +84,11 @@ public class ShopTests
     {
         using (var g = new TestGame("SkinWithPoints"))
         {
-            g.Do("press UIManager.SetShopActive", "press TankBox[1].SelectCurrentTank");
+            // The shared purchase button runs only the purchase of the tank whose panel is open.
+            g.Do("press UIManager.SetShopActive", "press TankBox[1].SelectCurrentTank", "press BallUnlockPanel.ONClickOnit", "wait 0.1",
+                "press TankBox[2].SelectCurrentTank", "press BallUnlockPanel.purchasebttn");
+            Assert.False(PlayerPrefs.HasKey("TankAbiUnlock1") || PlayerPrefs.HasKey("TankAbiUnlock2"));
+            g.Do("press BallUnlockPanel.ONClickOnit", "wait 0.1", "press TankBox[1].SelectCurrentTank");
             Assert.Equal("100", UnlockPanel().totalGems.text);
             PressPanelButton();
             Assert.Equal(0, g.Saved(GamePlayerPrefs.totalCoin));
@@ -103,12 +107,24 @@ public class ShopTests
         }
         using (var g = new TestGame("ThreeGrps"))
         {
+            // This cohort pays the gem price that its panel shows, never coins as well.
             g.Save(GamePlayerPrefs.totalGems, 30);
-            g.Do("press UIManager.SetShopActive", "press ShopManager.PurchaseNewSkin");
+            g.Save(GamePlayerPrefs.totalCoin, 1000);
+            g.Do("press UIManager.SetShopActive", "press TankBox[2].SelectCurrentTank", "press BallUnlockPanel.ONClickOnit", "wait 0.1",
+                "press ShopManager.PurchaseNewSkin");
             PressPanelButton();
-            Assert.Equal(100, g.Saved(GamePlayerPrefs.totalCoin));
+            Assert.Equal(1000, g.Saved(GamePlayerPrefs.totalCoin));
             Assert.Equal(5, g.Saved(GamePlayerPrefs.totalGems));
             Assert.Equal(8, PlayerPrefs.GetInt("SelectCurrentTank"));
+            Assert.False(PlayerPrefs.HasKey("TankAbiUnlock2"));
+
+            g.Save(GamePlayerPrefs.totalGems, 30);
+            g.Do("wait 0.1", "press TankBox[1].SelectCurrentTank", "press BallUnlockPanel.purchasebttn", "wait 0.1",
+                "press TankSkinBox[0].SelectCurrentTank", "press BallUnlockPanel.purchasebttn", "wait 0.1",
+                "press ShopManager.SelectBall", "press BallBox[1].SelectCurrentBall", "press BallUnlockPanel.purchasebttn");
+            Assert.True(PlayerPrefs.HasKey("TankAbiUnlock1") && PlayerPrefs.HasKey("TankAbiUnlockNewSkins00") && PlayerPrefs.HasKey("BallAbiUnlock1"));
+            Assert.Equal(1000, g.Saved(GamePlayerPrefs.totalCoin));
+            Assert.Equal(19, g.Saved(GamePlayerPrefs.totalGems));
         }
     }
 
@@ -187,8 +203,11 @@ public class ShopTests
         Assert.True(UIManager._instance.bossUnlockNotificationpanel.gameObject.activeSelf);
         Assert.False(UIManager._instance.equiBttn.gameObject.activeSelf);
 
-        g.Do("wait 0.5", "press StatsPanel.SetDeactiveObject", "press NotificationPanel.SetDeactiveObject", "wait 0.5",
-            "press UIManager.OnHomeScreen", "drag 540", "wait 0.5", "press NotificationPanel.SetDeactiveObject", "wait 30");
+        // This notification offers no skin: its select only closes it.
+        g.Do("wait 0.5", "press StatsPanel.SetDeactiveObject", "press NotificationPanel.SelectSkin", "wait 0.5");
+        Assert.False(UIManager._instance.bossUnlockNotificationpanel.gameObject.activeSelf);
+        Assert.False(PlayerPrefs.HasKey("SelectCurrentTankNewSkin"));
+        g.Do("press UIManager.OnHomeScreen", "drag 540", "wait 0.5", "press NotificationPanel.SetDeactiveObject", "wait 30");
         Assert.Equal(1, g.Saved("KilledNumberOfBoss"));
         Assert.True(PlayerPrefs.HasKey("TankAbiUnlockNewSkins00"));
         Assert.True(UIManager._instance.equiBttn.gameObject.activeSelf);
