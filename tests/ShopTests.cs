@@ -6,12 +6,6 @@ public class ShopTests
 {
     static BallUnlockPanel UnlockPanel() { return UIManager._instance.ballUnlockPanel.GetComponent<BallUnlockPanel>(); }
 
-    static void PressPanelButton()
-    {
-        UnlockPanel().purchasebttn.onClick.Invoke();
-        EngineHost.Frame();
-    }
-
     [Fact]
     public void Upgrades_PriceIsSumOverLevels_PaidOnlyWhenCoinsSuffice()
     {
@@ -90,7 +84,7 @@ public class ShopTests
             Assert.False(PlayerPrefs.HasKey("TankAbiUnlock1") || PlayerPrefs.HasKey("TankAbiUnlock2"));
             g.Do("press BallUnlockPanel.ONClickOnit", "wait 0.1", "press TankBox[1].SelectCurrentTank");
             Assert.Equal("100", UnlockPanel().totalGems.text);
-            PressPanelButton();
+            g.Do("press BallUnlockPanel.purchasebttn");
             Assert.Equal(0, g.Saved(GamePlayerPrefs.totalCoin));
             Assert.Equal(1, PlayerPrefs.GetInt("SelectCurrentTank"));
             Assert.Equal("tank1", UIManager._instance.playerSprite.sprite.name);
@@ -111,8 +105,7 @@ public class ShopTests
             g.Save(GamePlayerPrefs.totalGems, 30);
             g.Save(GamePlayerPrefs.totalCoin, 1000);
             g.Do("press UIManager.SetShopActive", "press TankBox[2].SelectCurrentTank", "press BallUnlockPanel.ONClickOnit", "wait 0.1",
-                "press ShopManager.PurchaseNewSkin");
-            PressPanelButton();
+                "press ShopManager.PurchaseNewSkin", "press BallUnlockPanel.purchasebttn");
             Assert.Equal(1000, g.Saved(GamePlayerPrefs.totalCoin));
             Assert.Equal(5, g.Saved(GamePlayerPrefs.totalGems));
             Assert.Equal(8, PlayerPrefs.GetInt("SelectCurrentTank"));
