@@ -340,9 +340,9 @@ public class UIManager : MonoBehaviour
 		Time.timeScale = 1f;
 		_instance.offlineEarnigpanel.transform.GetComponent<Animator>().Play("Out");
 		// Offline earnings are added once to the stored coin total. A missing total counts as 0.
-		long num = _instance.GetPlayerPrefsValue(GamePlayerPrefs.totalCoin.ToString());
-		num += SpinTimerManager.Instance.totalEarn;
-		_instance.SetPlayerPrefsValue(GamePlayerPrefs.totalCoin.ToString(), num.ToString());
+		long totalCoins = _instance.GetPlayerPrefsValue(GamePlayerPrefs.totalCoin.ToString());
+		totalCoins += SpinTimerManager.Instance.totalEarn;
+		_instance.SetPlayerPrefsValue(GamePlayerPrefs.totalCoin.ToString(), totalCoins.ToString());
 		// The 0.23 s delay lets the "Out" animation play before OfflinePanel deactivates the
 		// panel.
 		Invoke("OfflinePanel", 0.23f);
@@ -358,9 +358,9 @@ public class UIManager : MonoBehaviour
 			{
 				Time.timeScale = 1f;
 				_instance.offlineEarnigpanel.transform.GetComponent<Animator>().Play("Out");
-				long num = _instance.GetPlayerPrefsValue(GamePlayerPrefs.totalCoin.ToString());
-				num += SpinTimerManager.Instance.totalEarn * 2;
-				_instance.SetPlayerPrefsValue(GamePlayerPrefs.totalCoin.ToString(), num.ToString());
+				long totalCoins = _instance.GetPlayerPrefsValue(GamePlayerPrefs.totalCoin.ToString());
+				totalCoins += SpinTimerManager.Instance.totalEarn * 2;
+				_instance.SetPlayerPrefsValue(GamePlayerPrefs.totalCoin.ToString(), totalCoins.ToString());
 				Invoke("OfflinePanel", 0.23f);
 			}
 		});
