@@ -1061,28 +1061,28 @@ public class UIManager : MonoBehaviour
 		// The price is the sum of priceIncreseby over every level from 0 to the current level
 		// minus one, counting each range that level falls in. Example: at level 3 with one range
 		// 0–10 priced at 50, the cost is 150.
-		long playerPrefsValue = _instance.GetPlayerPrefsValue(GamePlayerPrefs.levelNumberPower.ToString());
-		long num = 0L;
-		for (int i = 0; i < playerPrefsValue; i++)
+		long powerLevel = _instance.GetPlayerPrefsValue(GamePlayerPrefs.levelNumberPower.ToString());
+		long price = 0L;
+		for (int i = 0; i < powerLevel; i++)
 		{
 			for (int j = 0; j < ballData.levellistPower.Length; j++)
 			{
 				if (i >= ballData.levellistPower[j].minlevelNumber && i <= ballData.levellistPower[j].MaxlevelNumber)
 				{
-					num += ballData.levellistPower[j].priceIncreseby;
+					price += ballData.levellistPower[j].priceIncreseby;
 					Debug.LogError("value" + ballData.levellistPower[j].priceIncreseby);
 				}
 			}
 		}
 		// Coins are deducted and the level is raised only when the player can afford the price.
 		// The stats panel is refreshed either way.
-		if (num <= _instance.GetPlayerPrefsValue(GamePlayerPrefs.totalCoin.ToString()))
+		if (price <= _instance.GetPlayerPrefsValue(GamePlayerPrefs.totalCoin.ToString()))
 		{
-			long num2 = _instance.GetPlayerPrefsValue(GamePlayerPrefs.totalCoin.ToString()) - num;
-			_instance.SetPlayerPrefsValue(GamePlayerPrefs.totalCoin.ToString(), num2.ToString());
+			long coinsLeft = _instance.GetPlayerPrefsValue(GamePlayerPrefs.totalCoin.ToString()) - price;
+			_instance.SetPlayerPrefsValue(GamePlayerPrefs.totalCoin.ToString(), coinsLeft.ToString());
 			StatsPanel._instance.totalPoints.text = _instance.GetPlayerPrefsValue(GamePlayerPrefs.totalCoin.ToString()).ToString();
-			long num3 = _instance.GetPlayerPrefsValue(GamePlayerPrefs.levelNumberPower.ToString()) + 1;
-			SetPlayerPrefsValue(GamePlayerPrefs.levelNumberPower.ToString(), num3.ToString());
+			long nextLevel = _instance.GetPlayerPrefsValue(GamePlayerPrefs.levelNumberPower.ToString()) + 1;
+			SetPlayerPrefsValue(GamePlayerPrefs.levelNumberPower.ToString(), nextLevel.ToString());
 			SoundManager._instance.levelUp.Play();
 			StatsPanel._instance.powerLevelNumberText.GetComponent<Animator>().Play("IN");
 			// This flag is set after any successful upgrade.
@@ -1095,17 +1095,17 @@ public class UIManager : MonoBehaviour
 
 	public void NextLevelRate()
 	{
-		long playerPrefsValue = _instance.GetPlayerPrefsValue(GamePlayerPrefs.levelNumberRate.ToString());
-		float num = 0f;
-		long num2 = 0L;
-		long num3 = 0L;
-		for (int i = 0; i < playerPrefsValue; i++)
+		long rateLevel = _instance.GetPlayerPrefsValue(GamePlayerPrefs.levelNumberRate.ToString());
+		float rateIncrease = 0f;
+		long price = 0L;
+		long priceSum = 0L;
+		for (int i = 0; i < rateLevel; i++)
 		{
 			for (int j = 0; j < ballData.levellistSpeed.Length; j++)
 			{
 				if (i >= ballData.levellistSpeed[j].minlevelNumber && i <= ballData.levellistSpeed[j].MaxlevelNumber)
 				{
-					num3 += ballData.levellistSpeed[j].priceIncreseby;
+					priceSum += ballData.levellistSpeed[j].priceIncreseby;
 					Debug.LogError("value" + ballData.levellistSpeed[j].priceIncreseby);
 				}
 			}
@@ -1115,17 +1115,17 @@ public class UIManager : MonoBehaviour
 			// The price passes only through a level range that contains the current rate level.
 			if (_instance.GetPlayerPrefsValue(GamePlayerPrefs.levelNumberRate.ToString()) >= ballData.levellistSpeed[k].minlevelNumber && _instance.GetPlayerPrefsValue(GamePlayerPrefs.levelNumberRate.ToString()) <= ballData.levellistSpeed[k].MaxlevelNumber)
 			{
-				num = (float)(_instance.GetPlayerPrefsValue(GamePlayerPrefs.levelNumberRate.ToString()) - 1) * ballData.levellistSpeed[k].rateIncreseBy;
-				num2 = num3;
+				rateIncrease = (float)(_instance.GetPlayerPrefsValue(GamePlayerPrefs.levelNumberRate.ToString()) - 1) * ballData.levellistSpeed[k].rateIncreseBy;
+				price = priceSum;
 			}
 		}
-		if (num2 <= _instance.GetPlayerPrefsValue(GamePlayerPrefs.totalCoin.ToString()))
+		if (price <= _instance.GetPlayerPrefsValue(GamePlayerPrefs.totalCoin.ToString()))
 		{
-			long num4 = _instance.GetPlayerPrefsValue(GamePlayerPrefs.totalCoin.ToString()) - num2;
-			_instance.SetPlayerPrefsValue(GamePlayerPrefs.totalCoin.ToString(), num4.ToString());
+			long coinsLeft = _instance.GetPlayerPrefsValue(GamePlayerPrefs.totalCoin.ToString()) - price;
+			_instance.SetPlayerPrefsValue(GamePlayerPrefs.totalCoin.ToString(), coinsLeft.ToString());
 			StatsPanel._instance.totalPoints.text = _instance.GetPlayerPrefsValue(GamePlayerPrefs.totalCoin.ToString()).ToString();
-			long num5 = _instance.GetPlayerPrefsValue(GamePlayerPrefs.levelNumberRate.ToString()) + 1;
-			SetPlayerPrefsValue(GamePlayerPrefs.levelNumberRate.ToString(), num5.ToString());
+			long nextLevel = _instance.GetPlayerPrefsValue(GamePlayerPrefs.levelNumberRate.ToString()) + 1;
+			SetPlayerPrefsValue(GamePlayerPrefs.levelNumberRate.ToString(), nextLevel.ToString());
 			SoundManager._instance.levelUp.Play();
 			StatsPanel._instance.fireRateLevelNumberText.GetComponent<Animator>().Play("IN");
 			PlayerPrefs.SetInt("CreteBonusPattern", 1);
