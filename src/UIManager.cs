@@ -582,13 +582,13 @@ public class UIManager : MonoBehaviour
 	/// </summary>
 	private int GetNumberOfDigits(long value)
 	{
-		int num = 0;
+		int digits = 0;
 		while (value > 0)
 		{
 			value /= 10L;
-			num++;
+			digits++;
 		}
-		return num;
+		return digits;
 	}
 
 	/// <summary>
@@ -599,57 +599,57 @@ public class UIManager : MonoBehaviour
 	public string GetAbreviation(long value)
 	{
 		long numberOfDigits = GetNumberOfDigits(value);
-		double num;
-		string text = string.Empty;
+		double shortValue;
+		string suffix = string.Empty;
 		// When the digit count is a multiple of three, the divisor keeps three leading digits.
 		// Otherwise it keeps digits % 3 leading digits.
 		if (numberOfDigits % 3 == 0L)
 		{
-			num = value / Mathf.Pow(10f, numberOfDigits - 3);
+			shortValue = value / Mathf.Pow(10f, numberOfDigits - 3);
 			if (Mathf.Pow(10f, numberOfDigits - 3) / 1000f == 1f)
 			{
-				text = "K";
+				suffix = "K";
 			}
 			else if (Mathf.Pow(10f, numberOfDigits - 3) / 1000000f == 1f)
 			{
-				text = "M";
+				suffix = "M";
 			}
 			else if (Mathf.Pow(10f, numberOfDigits - 3) / 1E+09f == 1f)
 			{
-				text = "B";
+				suffix = "B";
 			}
 			else if (Mathf.Pow(10f, numberOfDigits - 3) / 1E+12f == 1f)
 			{
-				text = "T";
+				suffix = "T";
 			}
 		}
 		else
 		{
-			num = value / Mathf.Pow(10f, numberOfDigits - numberOfDigits % 3);
+			shortValue = value / Mathf.Pow(10f, numberOfDigits - numberOfDigits % 3);
 			if (Mathf.Pow(10f, numberOfDigits - numberOfDigits % 3) / 1000f == 1f)
 			{
-				text = "K";
+				suffix = "K";
 			}
 			else if (Mathf.Pow(10f, numberOfDigits - numberOfDigits % 3) / 1000000f == 1f)
 			{
-				text = "M";
+				suffix = "M";
 			}
 			else if (Mathf.Pow(10f, numberOfDigits - numberOfDigits % 3) / 1E+09f == 1f)
 			{
-				text = "B";
+				suffix = "B";
 			}
 			else if (Mathf.Pow(10f, numberOfDigits - numberOfDigits % 3) / 1E+12f == 1f)
 			{
-				text = "T";
+				suffix = "T";
 			}
 		}
-		int num2 = 0;
+		int decimals = 0;
 		// A whole result uses F0, so "12K" is not printed as "12.0K".
-		if (num % 1.0 > 0.0)
+		if (shortValue % 1.0 > 0.0)
 		{
-			num2 = 1;
+			decimals = 1;
 		}
-		return num.ToString("F" + num2) + text;
+		return shortValue.ToString("F" + decimals) + suffix;
 	}
 
 	private void OnEnable()
