@@ -459,17 +459,17 @@ public class UIManager : MonoBehaviour
 		{
 			for (int i = 0; i < PlatfromController._instance.levelSystemData.numberOfIapOfLife.Length; i++)
 			{
-				GameObject gameObject = UnityEngine.Object.Instantiate(iapGameobjectPreab);
-				gameObject.transform.SetParent(iapContain);
-				gameObject.transform.SetAsLastSibling();
-				gameObject.GetComponent<PointButton>().porductID = PlatfromController._instance.levelSystemData.numberOfIapOfLife[i].PackProductID;
-				gameObject.GetComponent<PointButton>().pricetext.text = PlatfromController._instance.levelSystemData.numberOfIapOfLife[i].PackPrice;
-				gameObject.GetComponent<PointButton>().packName.text = PlatfromController._instance.levelSystemData.numberOfIapOfLife[i].packName;
-				gameObject.GetComponent<PointButton>().gameObject.transform.GetComponent<Image>().sprite = PlatfromController._instance.levelSystemData.numberOfIapOfLife[i].packImage;
+				GameObject lifeButton = UnityEngine.Object.Instantiate(iapGameobjectPreab);
+				lifeButton.transform.SetParent(iapContain);
+				lifeButton.transform.SetAsLastSibling();
+				lifeButton.GetComponent<PointButton>().porductID = PlatfromController._instance.levelSystemData.numberOfIapOfLife[i].PackProductID;
+				lifeButton.GetComponent<PointButton>().pricetext.text = PlatfromController._instance.levelSystemData.numberOfIapOfLife[i].PackPrice;
+				lifeButton.GetComponent<PointButton>().packName.text = PlatfromController._instance.levelSystemData.numberOfIapOfLife[i].packName;
+				lifeButton.GetComponent<PointButton>().gameObject.transform.GetComponent<Image>().sprite = PlatfromController._instance.levelSystemData.numberOfIapOfLife[i].packImage;
 				// packNumber is the index into numberOfIapOfLife, so the button can look up its
 				// pack again.
-				gameObject.GetComponent<PointButton>().packNumber = i;
-				gameObject.transform.localScale = Vector3.one;
+				lifeButton.GetComponent<PointButton>().packNumber = i;
+				lifeButton.transform.localScale = Vector3.one;
 			}
 		}
 	}
@@ -482,31 +482,31 @@ public class UIManager : MonoBehaviour
 		{
 			for (int i = 0; i < PlatfromController._instance.levelSystemData.numberOfIap.Length; i++)
 			{
-				GameObject gameObject = UnityEngine.Object.Instantiate(gemsGameObject);
-				gameObject.transform.SetParent(gemsCotain);
-				gameObject.transform.SetAsLastSibling();
+				GameObject gemsButton = UnityEngine.Object.Instantiate(gemsGameObject);
+				gemsButton.transform.SetParent(gemsCotain);
+				gemsButton.transform.SetAsLastSibling();
 				// A pack marked tabForVideoads is a rewarded-video pack. It shows no price or
 				// name, and it is hidden when no rewarded video is available when the list is
 				// built.
-				gameObject.GetComponent<PointButton>().videoAdsPack = PlatfromController._instance.levelSystemData.numberOfIap[i].tabForVideoads;
-				gameObject.GetComponent<PointButton>().porductID = PlatfromController._instance.levelSystemData.numberOfIap[i].PackProductID;
+				gemsButton.GetComponent<PointButton>().videoAdsPack = PlatfromController._instance.levelSystemData.numberOfIap[i].tabForVideoads;
+				gemsButton.GetComponent<PointButton>().porductID = PlatfromController._instance.levelSystemData.numberOfIap[i].PackProductID;
 				if (!PlatfromController._instance.levelSystemData.numberOfIap[i].tabForVideoads)
 				{
-					gameObject.GetComponent<PointButton>().pricetext.text = PlatfromController._instance.levelSystemData.numberOfIap[i].PackPrice;
-					gameObject.GetComponent<PointButton>().packName.text = PlatfromController._instance.levelSystemData.numberOfIap[i].packName;
-					gameObject.GetComponent<PointButton>().gameObject.transform.GetComponent<Image>().sprite = PlatfromController._instance.levelSystemData.numberOfIap[i].packImage;
+					gemsButton.GetComponent<PointButton>().pricetext.text = PlatfromController._instance.levelSystemData.numberOfIap[i].PackPrice;
+					gemsButton.GetComponent<PointButton>().packName.text = PlatfromController._instance.levelSystemData.numberOfIap[i].packName;
+					gemsButton.GetComponent<PointButton>().gameObject.transform.GetComponent<Image>().sprite = PlatfromController._instance.levelSystemData.numberOfIap[i].packImage;
 				}
 				else if (VoodooSauce.IsRewardedVideoAvailable())
 				{
-					gameObject.GetComponent<PointButton>().gameObject.transform.GetComponent<Image>().sprite = PlatfromController._instance.levelSystemData.numberOfIap[i].packImage;
+					gemsButton.GetComponent<PointButton>().gameObject.transform.GetComponent<Image>().sprite = PlatfromController._instance.levelSystemData.numberOfIap[i].packImage;
 				}
 				else
 				{
-					gameObject.gameObject.SetActive(value: false);
+					gemsButton.gameObject.SetActive(value: false);
 				}
-				gameObject.GetComponent<PointButton>().packNumber = i;
-				gameObject.GetComponent<PointButton>().pointstext.text = PlatfromController._instance.levelSystemData.numberOfIap[i].CoinsTOGiveToThisPack.ToString();
-				gameObject.transform.localScale = Vector3.one;
+				gemsButton.GetComponent<PointButton>().packNumber = i;
+				gemsButton.GetComponent<PointButton>().pointstext.text = PlatfromController._instance.levelSystemData.numberOfIap[i].CoinsTOGiveToThisPack.ToString();
+				gemsButton.transform.localScale = Vector3.one;
 			}
 		}
 		// The points list has its own two-child guard, separate from the gems list above.
@@ -516,28 +516,28 @@ public class UIManager : MonoBehaviour
 		}
 		for (int j = 0; j < PlatfromController._instance.levelSystemData.numberOfpoints.Length; j++)
 		{
-			GameObject gameObject2 = UnityEngine.Object.Instantiate(iapGameobjectPreab);
-			gameObject2.transform.SetParent(iapContain);
-			gameObject2.transform.SetAsLastSibling();
-			gameObject2.GetComponent<PointButton>().videoAdsPack = PlatfromController._instance.levelSystemData.numberOfpoints[j].tabForVideoads;
-			gameObject2.GetComponent<PointButton>().porductID = PlatfromController._instance.levelSystemData.numberOfpoints[j].PackProductID;
+			GameObject pointsButton = UnityEngine.Object.Instantiate(iapGameobjectPreab);
+			pointsButton.transform.SetParent(iapContain);
+			pointsButton.transform.SetAsLastSibling();
+			pointsButton.GetComponent<PointButton>().videoAdsPack = PlatfromController._instance.levelSystemData.numberOfpoints[j].tabForVideoads;
+			pointsButton.GetComponent<PointButton>().porductID = PlatfromController._instance.levelSystemData.numberOfpoints[j].PackProductID;
 			if (!PlatfromController._instance.levelSystemData.numberOfpoints[j].tabForVideoads)
 			{
-				gameObject2.GetComponent<PointButton>().pricetext.text = PlatfromController._instance.levelSystemData.numberOfpoints[j].packCoinsprice.ToString();
-				gameObject2.GetComponent<PointButton>().packName.text = PlatfromController._instance.levelSystemData.numberOfpoints[j].packName;
-				gameObject2.GetComponent<PointButton>().gameObject.transform.GetComponent<Image>().sprite = PlatfromController._instance.levelSystemData.numberOfpoints[j].packImage;
+				pointsButton.GetComponent<PointButton>().pricetext.text = PlatfromController._instance.levelSystemData.numberOfpoints[j].packCoinsprice.ToString();
+				pointsButton.GetComponent<PointButton>().packName.text = PlatfromController._instance.levelSystemData.numberOfpoints[j].packName;
+				pointsButton.GetComponent<PointButton>().gameObject.transform.GetComponent<Image>().sprite = PlatfromController._instance.levelSystemData.numberOfpoints[j].packImage;
 			}
 			else if (VoodooSauce.IsRewardedVideoAvailable())
 			{
-				gameObject2.GetComponent<PointButton>().gameObject.transform.GetComponent<Image>().sprite = PlatfromController._instance.levelSystemData.numberOfpoints[j].packImage;
+				pointsButton.GetComponent<PointButton>().gameObject.transform.GetComponent<Image>().sprite = PlatfromController._instance.levelSystemData.numberOfpoints[j].packImage;
 			}
 			else
 			{
-				gameObject2.gameObject.SetActive(value: false);
+				pointsButton.gameObject.SetActive(value: false);
 			}
-			gameObject2.GetComponent<PointButton>().packNumber = j;
-			gameObject2.GetComponent<PointButton>().pointstext.text = PlatfromController._instance.levelSystemData.numberOfpoints[j].PointsGiveToThisPack.ToString();
-			gameObject2.transform.localScale = Vector3.one;
+			pointsButton.GetComponent<PointButton>().packNumber = j;
+			pointsButton.GetComponent<PointButton>().pointstext.text = PlatfromController._instance.levelSystemData.numberOfpoints[j].PointsGiveToThisPack.ToString();
+			pointsButton.transform.localScale = Vector3.one;
 		}
 	}
 
