@@ -243,7 +243,7 @@ public class UIManager : MonoBehaviour
 
 	private bool checkgdr;
 
-	private bool check;
+	private bool settingOpen;
 
 	public Image tutorialImage;
 
@@ -683,15 +683,15 @@ public class UIManager : MonoBehaviour
 
 	public void OnSettingOpen()
 	{
-		if (!check)
+		if (!settingOpen)
 		{
 			settingON.gameObject.SetActive(value: true);
-			check = true;
+			settingOpen = true;
 		}
 		else
 		{
 			settingON.gameObject.SetActive(value: false);
-			check = false;
+			settingOpen = false;
 		}
 	}
 
