@@ -1306,8 +1306,8 @@ public class UIManager : MonoBehaviour
 		{
 			// On Android, Back moves the app to the background instead of quitting it. Other
 			// platforms quit.
-			AndroidJavaObject androidJavaObject = new AndroidJavaClass("com.unity3d.player.UnityPlayer").GetStatic<AndroidJavaObject>("currentActivity");
-			androidJavaObject.Call<bool>("moveTaskToBack", new object[1]
+			AndroidJavaObject currentActivity = new AndroidJavaClass("com.unity3d.player.UnityPlayer").GetStatic<AndroidJavaObject>("currentActivity");
+			currentActivity.Call<bool>("moveTaskToBack", new object[1]
 			{
 				true
 			});
