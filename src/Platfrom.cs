@@ -177,24 +177,24 @@ public class Platfrom : MonoBehaviour
     {
         numberText.transform.gameObject.SetActive(true);
         // The fractional part of the count is dropped for display.
-        long no = (long)priorityNumber;
-        UIManager._instance.GetAbreviation(no);
-        numberText.text = UIManager._instance.GetAbreviation(no);
-        string aasas = numberText.text.ToString();
+        long count = (long)priorityNumber;
+        UIManager._instance.GetAbreviation(count);
+        numberText.text = UIManager._instance.GetAbreviation(count);
+        string label = numberText.text.ToString();
         // Longer abbreviations get a smaller font so they fit inside the block. Labels of three
         // characters or fewer get the prefab's font size back.
         if (startFontSize == 0)
             startFontSize = numberText.fontSize;
-        if (aasas.Length > 6)
+        if (label.Length > 6)
         {
             numberText.fontSize = 30;
         }
         else
-             if (aasas.Length > 4)
+             if (label.Length > 4)
         {
             numberText.fontSize = 34;
         }
-        else if (aasas.Length > 3)
+        else if (label.Length > 3)
         {
             numberText.fontSize = 43;
         }
@@ -443,12 +443,12 @@ public class Platfrom : MonoBehaviour
             // The ball's collider is switched off first so it cannot trigger another block during
             // this frame.
             other.gameObject.GetComponent<SphereCollider>().enabled = false;
-            GameObject a = null;
+            GameObject hitEffect = null;
             if (VoodooSauce.GetPlayerCohort() == "3D")
             {
-                a = Instantiate(PlatfromController._instance.blockhitparticle,
+                hitEffect = Instantiate(PlatfromController._instance.blockhitparticle,
                     other.transform.position + new Vector3(0, -0.5f, 0), Quaternion.identity);
-                a.GetComponent<ParticleSystem>().startColor = mainObject.color;
+                hitEffect.GetComponent<ParticleSystem>().startColor = mainObject.color;
             }
             // collidedone ensures that each ball applies damage, score and sound at most once.
             if (other.gameObject.GetComponent<SnakePart>().collidedone == false)
@@ -592,47 +592,47 @@ public class Platfrom : MonoBehaviour
                     // This must come after the streak comparison above, which reads the previous
                     // value.
                     PlatfromController.previousLineNumber = lineNumber;
-                    GameObject a1 = null;
+                    GameObject breakEffect = null;
                     if (VoodooSauce.GetPlayerCohort() == "3D")
                     {
-                        a1 = Instantiate(PlatfromController._instance.blockBreakD,
+                        breakEffect = Instantiate(PlatfromController._instance.blockBreakD,
 transform.position, Quaternion.identity);
                         if (typeofwall == TypesOfWall.Wall0)
                         {
-                            a1.GetComponent<ParticleSystem>().startColor = PlatfromController._instance.levelSystemData.wall0.wallColor;
+                            breakEffect.GetComponent<ParticleSystem>().startColor = PlatfromController._instance.levelSystemData.wall0.wallColor;
                         }
                         else if (typeofwall == TypesOfWall.WallSmall)
                         {
-                            a1.GetComponent<ParticleSystem>().startColor = PlatfromController._instance.levelSystemData.wallSmall.wallColor;
+                            breakEffect.GetComponent<ParticleSystem>().startColor = PlatfromController._instance.levelSystemData.wallSmall.wallColor;
                         }
                         else if (typeofwall == TypesOfWall.WallMedium)
                         {
-                            a1.GetComponent<ParticleSystem>().startColor = PlatfromController._instance.levelSystemData.wallMedium.wallColor;
+                            breakEffect.GetComponent<ParticleSystem>().startColor = PlatfromController._instance.levelSystemData.wallMedium.wallColor;
                         }
                         else if (typeofwall == TypesOfWall.WallLarge)
                         {
-                            a1.GetComponent<ParticleSystem>().startColor = PlatfromController._instance.levelSystemData.wallLarge.wallColor;
+                            breakEffect.GetComponent<ParticleSystem>().startColor = PlatfromController._instance.levelSystemData.wallLarge.wallColor;
                         }
                     }
                     else
                     {
-                        a1 = Instantiate(PlatfromController._instance.blockBreak,
+                        breakEffect = Instantiate(PlatfromController._instance.blockBreak,
          transform.position, Quaternion.identity);
                         if (typeofwall == TypesOfWall.Wall0)
                         {
-                            a1.GetComponent<ParticleSystem>().startColor = PlatfromController._instance.levelSystemData.wall0.particleColor;
+                            breakEffect.GetComponent<ParticleSystem>().startColor = PlatfromController._instance.levelSystemData.wall0.particleColor;
                         }
                         else if (typeofwall == TypesOfWall.WallSmall)
                         {
-                            a1.GetComponent<ParticleSystem>().startColor = PlatfromController._instance.levelSystemData.wallSmall.particleColor;
+                            breakEffect.GetComponent<ParticleSystem>().startColor = PlatfromController._instance.levelSystemData.wallSmall.particleColor;
                         }
                         else if (typeofwall == TypesOfWall.WallMedium)
                         {
-                            a1.GetComponent<ParticleSystem>().startColor = PlatfromController._instance.levelSystemData.wallMedium.particleColor;
+                            breakEffect.GetComponent<ParticleSystem>().startColor = PlatfromController._instance.levelSystemData.wallMedium.particleColor;
                         }
                         else if (typeofwall == TypesOfWall.WallLarge)
                         {
-                            a1.GetComponent<ParticleSystem>().startColor = PlatfromController._instance.levelSystemData.wallLarge.particleColor;
+                            breakEffect.GetComponent<ParticleSystem>().startColor = PlatfromController._instance.levelSystemData.wallLarge.particleColor;
                         }
                     }
 
@@ -720,9 +720,9 @@ transform.position, Quaternion.identity);
                 // once.
                 if (PlatfromController._instance.breakParticleCounter < 2)
                 {
-                    GameObject a2 = Instantiate(PlatfromController._instance.ballBreakEffect,
+                    GameObject ballEffect = Instantiate(PlatfromController._instance.ballBreakEffect,
     other.gameObject.transform.position, Quaternion.identity);
-                    a2.GetComponent<ParticleSystem>().startColor = other.transform.GetChild(0).GetComponent<SpriteRenderer>().color;
+                    ballEffect.GetComponent<ParticleSystem>().startColor = other.transform.GetChild(0).GetComponent<SpriteRenderer>().color;
                 }
               // The ball is always returned to the pool after its first contact, whether or not
               // the block broke.
@@ -790,9 +790,9 @@ transform.position, Quaternion.identity);
             if (counter < 1)
             {
                 print("done" + PlatfromController._instance.storedObject[lineNumber]);
-                GameObject a = Instantiate(PlatfromController._instance.Perfecttext,
+                GameObject perfectText = Instantiate(PlatfromController._instance.Perfecttext,
                    new Vector3(0f, 0.5f, 0), Quaternion.identity);
-                a.GetComponent<CoinParticleManager>().numberText.text = "+" +
+                perfectText.GetComponent<CoinParticleManager>().numberText.text = "+" +
                         UIManager._instance.GetAbreviation(PlatfromController._instance.storedObject[lineNumber]
                         * (long)PlatfromController._instance.levelSystemData.givePercentageForPerfect / 100);
                 PlatfromController._instance.coinNum = (PlatfromController._instance.coinNum +
@@ -814,23 +814,23 @@ transform.position, Quaternion.identity);
     void Deative()
     {
         MarchingBytes.EasyObjectPool.instance.ReturnObjectToPool(this.gameObject);
-        GameObject a3 = Instantiate(PlatfromController._instance.splatterEffect,
+        GameObject splatter = Instantiate(PlatfromController._instance.splatterEffect,
        gameObject.transform.position + new Vector3(0, 0, 0.9f), Quaternion.identity);
         if (typeofwall == TypesOfWall.Wall0)
         {
-            a3.GetComponent<Splatter>().splatColor = (Color32)PlatfromController._instance.levelSystemData.wall0.splatterColors[Random.Range(0, PlatfromController._instance.levelSystemData.wall0.splatterColors.Length)];
+            splatter.GetComponent<Splatter>().splatColor = (Color32)PlatfromController._instance.levelSystemData.wall0.splatterColors[Random.Range(0, PlatfromController._instance.levelSystemData.wall0.splatterColors.Length)];
         }
         else if (typeofwall == TypesOfWall.WallSmall)
         {
-            a3.GetComponent<Splatter>().splatColor = (Color32)PlatfromController._instance.levelSystemData.wallSmall.splatterColors[Random.Range(0, PlatfromController._instance.levelSystemData.wallSmall.splatterColors.Length)];
+            splatter.GetComponent<Splatter>().splatColor = (Color32)PlatfromController._instance.levelSystemData.wallSmall.splatterColors[Random.Range(0, PlatfromController._instance.levelSystemData.wallSmall.splatterColors.Length)];
         }
         else if (typeofwall == TypesOfWall.WallMedium)
         {
-            a3.GetComponent<Splatter>().splatColor = (Color32)PlatfromController._instance.levelSystemData.wallMedium.splatterColors[Random.Range(0, PlatfromController._instance.levelSystemData.wallMedium.splatterColors.Length)];
+            splatter.GetComponent<Splatter>().splatColor = (Color32)PlatfromController._instance.levelSystemData.wallMedium.splatterColors[Random.Range(0, PlatfromController._instance.levelSystemData.wallMedium.splatterColors.Length)];
         }
         else if (typeofwall == TypesOfWall.WallLarge)
         {
-           a3.GetComponent<Splatter>().splatColor = (Color32)PlatfromController._instance.levelSystemData.wallLarge.splatterColors[Random.Range(0, PlatfromController._instance.levelSystemData.wallLarge.splatterColors.Length)];
+           splatter.GetComponent<Splatter>().splatColor = (Color32)PlatfromController._instance.levelSystemData.wallLarge.splatterColors[Random.Range(0, PlatfromController._instance.levelSystemData.wallLarge.splatterColors.Length)];
         }
         ShowPerfecttetx();
     }
@@ -852,51 +852,51 @@ transform.position, Quaternion.identity);
             // Zeroing lineNumber keeps cleared blocks out of later line-bonus checks.
             obstacles[i].transform.GetComponent<Platfrom>().lineNumber = 0;
             TypesOfWall childtype = obstacles[i].transform.GetComponent<Platfrom>().typeofwall;
-            GameObject a1 = null;
-            GameObject a3 = null;
+            GameObject breakEffect = null;
+            GameObject splatter = null;
             if (VoodooSauce.GetPlayerCohort() == "3D")
             {
-                a1 = Instantiate(PlatfromController._instance.blockBreakD,
+                breakEffect = Instantiate(PlatfromController._instance.blockBreakD,
    obstacles[i].transform.position, Quaternion.identity);
-                a3 = Instantiate(PlatfromController._instance.splatterEffect,
+                splatter = Instantiate(PlatfromController._instance.splatterEffect,
               obstacles[i].transform.position + new Vector3(0, 0, 0.9f), Quaternion.identity);
                 if (childtype == TypesOfWall.Wall0)
                 {
-                    a3.GetComponent<Splatter>().splatColor = (Color32)PlatfromController._instance.levelSystemData.wall0.splatterColors[Random.Range(0, PlatfromController._instance.levelSystemData.wall0.splatterColors.Length)];
+                    splatter.GetComponent<Splatter>().splatColor = (Color32)PlatfromController._instance.levelSystemData.wall0.splatterColors[Random.Range(0, PlatfromController._instance.levelSystemData.wall0.splatterColors.Length)];
                 }
                 else if (childtype == TypesOfWall.WallSmall)
                 {
-                    a3.GetComponent<Splatter>().splatColor = (Color32)PlatfromController._instance.levelSystemData.wallSmall.splatterColors[Random.Range(0, PlatfromController._instance.levelSystemData.wallSmall.splatterColors.Length)];
+                    splatter.GetComponent<Splatter>().splatColor = (Color32)PlatfromController._instance.levelSystemData.wallSmall.splatterColors[Random.Range(0, PlatfromController._instance.levelSystemData.wallSmall.splatterColors.Length)];
                 }
                 else if (childtype == TypesOfWall.WallMedium)
                 {
-                    a3.GetComponent<Splatter>().splatColor = (Color32)PlatfromController._instance.levelSystemData.wallMedium.splatterColors[Random.Range(0, PlatfromController._instance.levelSystemData.wallMedium.splatterColors.Length)];
+                    splatter.GetComponent<Splatter>().splatColor = (Color32)PlatfromController._instance.levelSystemData.wallMedium.splatterColors[Random.Range(0, PlatfromController._instance.levelSystemData.wallMedium.splatterColors.Length)];
                 }
                 else if (childtype == TypesOfWall.WallLarge)
                 {
-                    a3.GetComponent<Splatter>().splatColor = (Color32)PlatfromController._instance.levelSystemData.wallLarge.splatterColors[Random.Range(0, PlatfromController._instance.levelSystemData.wallLarge.splatterColors.Length)];
+                    splatter.GetComponent<Splatter>().splatColor = (Color32)PlatfromController._instance.levelSystemData.wallLarge.splatterColors[Random.Range(0, PlatfromController._instance.levelSystemData.wallLarge.splatterColors.Length)];
                 }
             }
             else
             {
-                a1 = Instantiate(PlatfromController._instance.blockBreak,
+                breakEffect = Instantiate(PlatfromController._instance.blockBreak,
    obstacles[i].transform.position, Quaternion.identity);
             }
             if (childtype == TypesOfWall.Wall0)
             {
-                a1.GetComponent<ParticleSystem>().startColor = PlatfromController._instance.levelSystemData.wall0.wallColor;
+                breakEffect.GetComponent<ParticleSystem>().startColor = PlatfromController._instance.levelSystemData.wall0.wallColor;
             }
             else if (childtype == TypesOfWall.WallSmall)
             {
-                a1.GetComponent<ParticleSystem>().startColor = PlatfromController._instance.levelSystemData.wallSmall.wallColor;
+                breakEffect.GetComponent<ParticleSystem>().startColor = PlatfromController._instance.levelSystemData.wallSmall.wallColor;
             }
             else if (childtype == TypesOfWall.WallMedium)
             {
-                a1.GetComponent<ParticleSystem>().startColor = PlatfromController._instance.levelSystemData.wallMedium.wallColor;
+                breakEffect.GetComponent<ParticleSystem>().startColor = PlatfromController._instance.levelSystemData.wallMedium.wallColor;
             }
             else if (childtype == TypesOfWall.WallLarge)
             {
-                a1.GetComponent<ParticleSystem>().startColor = PlatfromController._instance.levelSystemData.wallLarge.wallColor;
+                breakEffect.GetComponent<ParticleSystem>().startColor = PlatfromController._instance.levelSystemData.wallLarge.wallColor;
             }
 
 
