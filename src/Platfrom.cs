@@ -63,8 +63,7 @@ public class Platfrom : MonoBehaviour
         {
             // startPrioity is captured only once, in SetValues, so SetValues must run before the
             // first hit. Otherwise this divides by zero and yields infinity.
-            double a = ((1d / startPrioity) * PlatfromController._instance.currentPower);
-            valueforColor += a;
+            valueforColor += ((1d / startPrioity) * PlatfromController._instance.currentPower);
             if (typeofwall == TypesOfWall.WallSmall)
             {
 
@@ -796,8 +795,8 @@ transform.position, Quaternion.identity);
                         UIManager._instance.GetAbreviation(PlatfromController._instance.storedObject[lineNumber]
                         * (long)PlatfromController._instance.levelSystemData.givePercentageForPerfect / 100);
                 PlatfromController._instance.coinNum = (PlatfromController._instance.coinNum +
-                    (long)(PlatfromController._instance.storedObject[lineNumber]
-                    * PlatfromController._instance.levelSystemData.givePercentageForPerfect / 100));
+                    PlatfromController._instance.storedObject[lineNumber]
+                    * PlatfromController._instance.levelSystemData.givePercentageForPerfect / 100);
                 PlatfromController.score = (long)PlatfromController._instance.coinNum;
                 UIManager._instance.playerScoretext.transform.GetComponent<Animator>().Play("IN");
                 UIManager._instance.playerScoretext.text = PlatfromController._instance.ShowValueScore();
