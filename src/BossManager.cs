@@ -108,18 +108,18 @@ public class BossManager : MonoBehaviour
                         // One pattern per 1.5 s. The reset to 0 discards any overshoot.
                         if (counter > 1.5f)
                         {
-                            int random = Random.Range(0, missilePatterns.Length);
+                            int patternIndex = Random.Range(0, missilePatterns.Length);
 
-                            GameObject block = Instantiate(missilePatterns[random]);
+                            GameObject pattern = Instantiate(missilePatterns[patternIndex]);
 
-                            block.transform.SetParent(PlatfromController._instance.spriteParent);
-                            block.transform.localPosition = spawnPos.position;
+                            pattern.transform.SetParent(PlatfromController._instance.spriteParent);
+                            pattern.transform.localPosition = spawnPos.position;
 
                             // Each child is turned into a fixed, counted boss block, with health
                             // set to rate × Random.Range(MissileratioMin, MissileratioMax).
-                            for (int i = 0; i < block.transform.childCount; i++)
+                            for (int i = 0; i < pattern.transform.childCount; i++)
                             {
-                                GameObject childBlock = block.transform.GetChild(i).gameObject;
+                                GameObject childBlock = pattern.transform.GetChild(i).gameObject;
                                 childBlock.GetComponent<Platfrom>().bossblock = true;
                                 childBlock.GetComponent<Platfrom>().typeOfPlatfrom = Platfromtype.RightBlock;
                                 childBlock.GetComponent<Platfrom>().showStar = false;
@@ -166,10 +166,10 @@ public class BossManager : MonoBehaviour
     public void SetValues()
     {
 
-        long a = (long)priorityNumber;
+        long health = (long)priorityNumber;
 
 
-        numberText.text = UIManager._instance.GetAbreviation((int)a).ToString();
+        numberText.text = UIManager._instance.GetAbreviation((int)health).ToString();
 
 
 
@@ -295,9 +295,9 @@ public class BossManager : MonoBehaviour
 
                     }
 
-                    GameObject num = Instantiate(PlatfromController._instance.bossdead, transform.gameObject.transform.position, Quaternion.identity);
+                    GameObject deathEffect = Instantiate(PlatfromController._instance.bossdead, transform.gameObject.transform.position, Quaternion.identity);
                     // The death effect displays the boss's starting health, not the damage dealt.
-                    num.transform.GetComponent<CoinParticleManager>().numberText.text = UIManager._instance.GetAbreviation((long)startPrioity).ToString();
+                    deathEffect.transform.GetComponent<CoinParticleManager>().numberText.text = UIManager._instance.GetAbreviation((long)startPrioity).ToString();
                     PlatfromController.bossDestroy = true;
                     PlatfromController.bossSpawn = false;
                     Destroy(this.gameObject);
