@@ -182,8 +182,7 @@ public class BossManager : MonoBehaviour
     {
         // Adds currentPower/startPrioity per call. For example, start 100 and power 10 add 0.1
         // each time.
-        double a = ((1.0 / startPrioity)) * PlatfromController._instance.currentPower;
-        valueforColor += a;
+        valueforColor += ((1.0 / startPrioity)) * PlatfromController._instance.currentPower;
         if (typeofwall == TypesOfWall.WallSmall || typeofwall == TypesOfWall.WallMedium)
         {
 
