@@ -16,16 +16,16 @@ public class SpriteResizeScript : MonoBehaviour
 
     void Resize()
     {
-        SpriteRenderer sprite = this.GetComponent<SpriteRenderer>();
+        SpriteRenderer spriteRenderer = this.GetComponent<SpriteRenderer>();
 
-        if (sprite == null) return;
+        if (spriteRenderer == null) return;
 
         // The scale is reset first, so the stretch is computed from scratch and doesn't build up
         // over repeated enables.
-        this.transform.localScale = new Vector3(1, 1, 1);
+        this.transform.localScale = Vector3.one;
 
-        float width = sprite.sprite.bounds.size.x;
-        float height = sprite.sprite.bounds.size.y;
+        float width = spriteRenderer.sprite.bounds.size.x;
+        float height = spriteRenderer.sprite.bounds.size.y;
 
         float worldScreenHeight = Camera.main.orthographicSize * 2;
         // The camera must be orthographic. Example: orthographicSize 5 gives a height of 10 units;
