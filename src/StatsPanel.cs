@@ -115,14 +115,14 @@ public class StatsPanel : MonoBehaviour
                 abbrevation = "B";
             }
         }
-        int value_1 = 0;
+        int decimals = 0;
         // One decimal is shown only when there is a fractional part; whole numbers print with
         // none.
         if (formattedValue % 1 > 0)
         {
-            value_1 = 1;
+            decimals = 1;
         }
-        return formattedValue.ToString("F" + value_1) + abbrevation;
+        return formattedValue.ToString("F" + decimals) + abbrevation;
     }
 
     /// <summary>
@@ -231,11 +231,11 @@ public class StatsPanel : MonoBehaviour
 
         }
 
-        long level1 = UIManager._instance.GetPlayerPrefsValue(GamePlayerPrefs.levelNumberRate.ToString());
+        long rateLevel = UIManager._instance.GetPlayerPrefsValue(GamePlayerPrefs.levelNumberRate.ToString());
         float priceIncreseValue = 0;
         long Price = 0;
         long RemainingPriceTotal = 0;
-        for (int j = 0; j < level1; j++)
+        for (int j = 0; j < rateLevel; j++)
         {
             for (int i = 0; i < ballData.levellistSpeed.Length; i++)
             {
@@ -291,13 +291,13 @@ public class StatsPanel : MonoBehaviour
     public void SetStastPanel()
     {
         totalPoints.text = UIManager._instance.GetAbreviation(UIManager._instance.GetPlayerPrefsValue(GamePlayerPrefs.totalCoin.ToString()));
-        string data = (totalPoints.text);
+        string coinsText = (totalPoints.text);
         // The "New Base With Updated UI" cohort keeps its layout font sizes; the others switch
         // size by text length.
         if (VoodooSauce.GetPlayerCohort() == "New Base With Updated UI")
         {
         }
-        else if (data.Length > 7)
+        else if (coinsText.Length > 7)
         {
             totalPoints.fontSize = 40;
         }
@@ -319,7 +319,7 @@ public class StatsPanel : MonoBehaviour
         // The bonus power is the sum of powerIncreseBy over levels 0 to level−1, using the same
         // range matching as the price.
         long level = UIManager._instance.GetPlayerPrefsValue(GamePlayerPrefs.levelNumberPower.ToString());
-        float priceIncreseValue = 0;
+        float powerBonus = 0;
         for (int i = 0; i < level; i++)
         {
             for (int j = 0; j < ballData.levellistPower.Length; j++)
@@ -327,7 +327,7 @@ public class StatsPanel : MonoBehaviour
                 if (i >= ballData.levellistPower[j].minlevelNumber && i <= ballData.levellistPower[j].MaxlevelNumber)
                 {
 
-                    priceIncreseValue = priceIncreseValue + (ballData.levellistPower[j].powerIncreseBy);
+                    powerBonus = powerBonus + (ballData.levellistPower[j].powerIncreseBy);
                 }
             }
         }
@@ -366,16 +366,16 @@ public class StatsPanel : MonoBehaviour
             powerSlider.value = ((float)(UIManager._instance.GetPlayerPrefsValue(GamePlayerPrefs.totalCoin.ToString())) / (float)(RemainingPriceTotal));
 
         }
-        PlatfromController._instance.currentPower = ballData.startBallPower + priceIncreseValue;
-        PlatfromController._instance.startBallPower = ballData.startBallPower + priceIncreseValue;
-        PlatfromController._instance.startBallPowerBackUp = ballData.startBallPower + priceIncreseValue;
+        PlatfromController._instance.currentPower = ballData.startBallPower + powerBonus;
+        PlatfromController._instance.startBallPower = ballData.startBallPower + powerBonus;
+        PlatfromController._instance.startBallPowerBackUp = ballData.startBallPower + powerBonus;
         powerLevelNumberText.text = level.ToString();
         priceTextPower.text = (UIManager._instance.GetAbreviation(Price));
-        string textlength = (priceTextPower.text);
+        string powerPriceText = (priceTextPower.text);
         if (VoodooSauce.GetPlayerCohort() == "New Base With Updated UI")
         {
         }
-        else if (textlength.Length > 5)
+        else if (powerPriceText.Length > 5)
         {
             priceTextPower.fontSize = 17;
         }
@@ -383,25 +383,25 @@ public class StatsPanel : MonoBehaviour
         {
             priceTextPower.fontSize = 33;
         }
-        long level1 = UIManager._instance.GetPlayerPrefsValue(GamePlayerPrefs.levelNumberRate.ToString());
-        float priceIncreseValue1 = 0;
-        // The running total built here is thrown away at 714. Only priceIncreseValue1 is kept from
+        long rateLevel = UIManager._instance.GetPlayerPrefsValue(GamePlayerPrefs.levelNumberRate.ToString());
+        float rateBonus = 0;
+        // The running total built here is thrown away at 714. Only rateBonus is kept from
         // this loop.
-        for (int i = 0; i < level1; i++)
+        for (int i = 0; i < rateLevel; i++)
         {
             for (int j = 0; j < ballData.levellistSpeed.Length; j++)
             {
                 if (i >= ballData.levellistSpeed[j].minlevelNumber && i <= ballData.levellistSpeed[j].MaxlevelNumber)
                 {
                     RemainingPriceTotal = RemainingPriceTotal + ballData.levellistSpeed[j].priceIncreseby;
-                    priceIncreseValue1 = priceIncreseValue1 + (ballData.levellistSpeed[j].rateIncreseBy);
+                    rateBonus = rateBonus + (ballData.levellistSpeed[j].rateIncreseBy);
                 }
             }
         }
 
         Price = 0;
         RemainingPriceTotal = 0;
-        for (int j = 0; j < level1; j++)
+        for (int j = 0; j < rateLevel; j++)
         {
             for (int i = 0; i < ballData.levellistSpeed.Length; i++)
             {
@@ -415,7 +415,7 @@ public class StatsPanel : MonoBehaviour
 
         for (int i = 0; i < ballData.levellistSpeed.Length; i++)
         {
-            if (level1 >= ballData.levellistSpeed[i].minlevelNumber && level1 <= ballData.levellistSpeed[i].MaxlevelNumber)
+            if (rateLevel >= ballData.levellistSpeed[i].minlevelNumber && rateLevel <= ballData.levellistSpeed[i].MaxlevelNumber)
             {
                 Price = RemainingPriceTotal;
             }
@@ -430,10 +430,10 @@ public class StatsPanel : MonoBehaviour
             speedSlider.value = ((float)(prevValue) / (float)(RemainingPriceTotal));
 
         }
-        PlatfromController._instance.ballRate = ballData.startBallRate + priceIncreseValue1;
-        PlatfromController._instance.startBallRate = ballData.startBallRate + priceIncreseValue1;
-        PlatfromController._instance.startBallRateBackUp = ballData.startBallRate + priceIncreseValue1;
-        fireRateLevelNumberText.text = level1.ToString();
+        PlatfromController._instance.ballRate = ballData.startBallRate + rateBonus;
+        PlatfromController._instance.startBallRate = ballData.startBallRate + rateBonus;
+        PlatfromController._instance.startBallRateBackUp = ballData.startBallRate + rateBonus;
+        fireRateLevelNumberText.text = rateLevel.ToString();
         if (VoodooSauce.GetPlayerCohort() == "AutoUpgrade A")
         {
             // In the "AutoUpgrade A" cohort the rate label shows the power level plus 1, not the
@@ -441,11 +441,11 @@ public class StatsPanel : MonoBehaviour
             fireRateLevelNumberText.text = (UIManager._instance.GetPlayerPrefsValue(GamePlayerPrefs.levelNumberPower.ToString()) + 1).ToString();
         }
         pricetextrate.text = UIManager._instance.GetAbreviation(Price);
-        string textlength1 = (pricetextrate.text);
+        string ratePriceText = (pricetextrate.text);
         if (VoodooSauce.GetPlayerCohort() == "New Base With Updated UI")
         {
         }
-        else if (textlength1.Length > 5)
+        else if (ratePriceText.Length > 5)
         {
             pricetextrate.fontSize = 17;
         }
