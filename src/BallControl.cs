@@ -67,8 +67,8 @@ public class BallControl : MonoBehaviour {
                 // BallControl.
                 for (int i = 0; i < this.transform.parent.childCount; i++)
                 {
-                    GameObject g = this.transform.parent.GetChild(i).gameObject;
-                    g.transform.GetComponent<BallControl>().selectedImage.transform.gameObject.SetActive(false);
+                    GameObject sibling = this.transform.parent.GetChild(i).gameObject;
+                    sibling.transform.GetComponent<BallControl>().selectedImage.transform.gameObject.SetActive(false);
                 }
                 selectedImage.transform.gameObject.SetActive(true);
                 PlayerPrefs.SetInt("onceDone", 0);
@@ -81,8 +81,8 @@ public class BallControl : MonoBehaviour {
                 PlatfromController._instance._playerMaterial.sprite = PlatfromController._instance.ShopData.numberOfTank[number].tankSkin;
                 for (int i = 0; i < this.transform.parent.childCount; i++)
                 {
-                    GameObject g = this.transform.parent.GetChild(i).gameObject;
-                    g.transform.GetComponent<BallControl>().selectedImage.transform.gameObject.SetActive(false);
+                    GameObject sibling = this.transform.parent.GetChild(i).gameObject;
+                    sibling.transform.GetComponent<BallControl>().selectedImage.transform.gameObject.SetActive(false);
                 }
                 selectedImage.transform.gameObject.SetActive(true);
             }
@@ -97,12 +97,12 @@ public class BallControl : MonoBehaviour {
     /// </summary>
     public string GetDescriptionText()
 	{
-		string text = PlatfromController._instance.ShopData.numberOfTank [number].Description;
+		string description = PlatfromController._instance.ShopData.numberOfTank [number].Description;
 		string replaced = string.Empty;
 		if (PlatfromController._instance.ShopData.numberOfTank [number].tankprice > 0) {
-			replaced = text.Replace ("*x", PlatfromController._instance.ShopData.numberOfTank [number].tankprice.ToString ()); 
+			replaced = description.Replace ("*x", PlatfromController._instance.ShopData.numberOfTank [number].tankprice.ToString ()); 
 		} else {
-			replaced = text.Replace ("*x",PlatfromController._instance.ShopData.numberOfTank [number].missionUnlockNumber.ToString() ); 
+			replaced = description.Replace ("*x",PlatfromController._instance.ShopData.numberOfTank [number].missionUnlockNumber.ToString() ); 
 		}
 		return replaced;
 	}
@@ -129,15 +129,15 @@ public class BallControl : MonoBehaviour {
                     UIManager._instance.SetPlayerPrefsValue("Ball" + number.ToString(), "1");
                     SoundManager._instance.GiftAppear.Play();
 					// For example, 1200 coins and price 500 leave 700 stored.
-					long coin = UIManager._instance.GetPlayerPrefsValue (GamePlayerPrefs.totalCoin.ToString ()) - PlatfromController._instance.ShopData.numberOfTank [number].tankprice;
-					UIManager._instance.SetPlayerPrefsValue (GamePlayerPrefs.totalCoin.ToString (), coin.ToString ());
+					long coinsLeft = UIManager._instance.GetPlayerPrefsValue (GamePlayerPrefs.totalCoin.ToString ()) - PlatfromController._instance.ShopData.numberOfTank [number].tankprice;
+					UIManager._instance.SetPlayerPrefsValue (GamePlayerPrefs.totalCoin.ToString (), coinsLeft.ToString ());
 					UIManager._instance.totalCoin.text = UIManager._instance.GetPlayerPrefsValue (GamePlayerPrefs.totalCoin.ToString ()).ToString ();
                     CheckBallPurchased();
 					PlatfromController._instance._playerMaterial.sprite = PlatfromController._instance.ShopData.numberOfTank[number].tankSkin;
 					for (int i = 0; i < this.transform.parent.childCount; i++)
 					{
-						GameObject g = this.transform.parent.GetChild(i).gameObject;
-						g.transform.GetComponent<BallControl>().selectedImage.transform.gameObject.SetActive(false);
+						GameObject sibling = this.transform.parent.GetChild(i).gameObject;
+						sibling.transform.GetComponent<BallControl>().selectedImage.transform.gameObject.SetActive(false);
 					}
 					selectedImage.transform.gameObject.SetActive(true);
 					PlayerPrefs.SetInt("onceDone", number);
@@ -167,8 +167,8 @@ public class BallControl : MonoBehaviour {
 				   SoundManager._instance.click.Play();
 				for (int i = 0; i < this.transform.parent.childCount; i++)
 					{
-						GameObject g = this.transform.parent.GetChild(i).gameObject;
-						g.transform.GetComponent<BallControl>().selectedImage.transform.gameObject.SetActive(false);
+						GameObject sibling = this.transform.parent.GetChild(i).gameObject;
+						sibling.transform.GetComponent<BallControl>().selectedImage.transform.gameObject.SetActive(false);
 					}
             selectedImage.transform.gameObject.SetActive(true);
 					PlayerPrefs.SetInt("Selected" + number.ToString(), number);
