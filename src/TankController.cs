@@ -251,7 +251,7 @@ public class TankController : MonoBehaviour
     }
     private void GiveDeath()
     {
-        GameObject gameObject1 = Instantiate(PlatfromController._instance.playerDeathd, gameObject.transform.position, Quaternion.identity);
+        Instantiate(PlatfromController._instance.playerDeathd, gameObject.transform.position, Quaternion.identity);
         SoundManager._instance.destroy.Play();
         Destroy(gameObject);
     }
@@ -315,33 +315,33 @@ public class TankController : MonoBehaviour
                     Destroy(other.gameObject);
                     tankSprite.sprite = PlatfromController._instance.ShopData.numberOfTank[0].tankSkin;
                     TankColourController._instance.ShowSheildEffect();
-                    GameObject block = null;
+                    GameObject breakEffect = null;
                     if (VoodooSauce.GetPlayerCohort() == "3D")
                     {
-                        block = Instantiate(PlatfromController._instance.blockBreakD, other.transform.position, Quaternion.identity);
+                        breakEffect = Instantiate(PlatfromController._instance.blockBreakD, other.transform.position, Quaternion.identity);
                     }
                     else
                     {
-                        block = Instantiate(PlatfromController._instance.blockBreak, other.transform.position, Quaternion.identity);
+                        breakEffect = Instantiate(PlatfromController._instance.blockBreak, other.transform.position, Quaternion.identity);
                     }
 
                     // As in the sphere-cast path, every obstacle is expected to carry a Platfrom
                     // component.
                     if (other.gameObject.transform.GetComponent<Platfrom>().typeofwall == TypesOfWall.Wall0)
                     {
-                        block.GetComponent<ParticleSystem>().startColor = PlatfromController._instance.levelSystemData.wall0.wallColor;
+                        breakEffect.GetComponent<ParticleSystem>().startColor = PlatfromController._instance.levelSystemData.wall0.wallColor;
                     }
                     else if (other.transform.GetComponent<Platfrom>().typeofwall == TypesOfWall.WallSmall)
                     {
-                        block.GetComponent<ParticleSystem>().startColor = PlatfromController._instance.levelSystemData.wallSmall.wallColor;
+                        breakEffect.GetComponent<ParticleSystem>().startColor = PlatfromController._instance.levelSystemData.wallSmall.wallColor;
                     }
                     else if (other.gameObject.transform.GetComponent<Platfrom>().typeofwall == TypesOfWall.WallMedium)
                     {
-                        block.GetComponent<ParticleSystem>().startColor = PlatfromController._instance.levelSystemData.wallMedium.wallColor;
+                        breakEffect.GetComponent<ParticleSystem>().startColor = PlatfromController._instance.levelSystemData.wallMedium.wallColor;
                     }
                     else if (other.gameObject.transform.GetComponent<Platfrom>().typeofwall == TypesOfWall.WallLarge)
                     {
-                        block.GetComponent<ParticleSystem>().startColor = PlatfromController._instance.levelSystemData.wallLarge.wallColor;
+                        breakEffect.GetComponent<ParticleSystem>().startColor = PlatfromController._instance.levelSystemData.wallLarge.wallColor;
                     }
                 }
 
@@ -756,33 +756,33 @@ public class TankController : MonoBehaviour
                     // The skin is reset to tank 0's default skin to show that the shield is spent.
                     tankSprite.sprite = PlatfromController._instance.ShopData.numberOfTank[0].tankSkin;
                     TankColourController._instance.ShowSheildEffect();
-                    GameObject block = null;
+                    GameObject breakEffect = null;
                     if (VoodooSauce.GetPlayerCohort() == "3D")
                     {
-                        block = Instantiate(PlatfromController._instance.blockBreakD, hit.collider.gameObject.transform.position, Quaternion.identity);
+                        breakEffect = Instantiate(PlatfromController._instance.blockBreakD, hit.collider.gameObject.transform.position, Quaternion.identity);
                     }
                     else
                     {
-                        block = Instantiate(PlatfromController._instance.blockBreak, hit.collider.gameObject.transform.position, Quaternion.identity);
+                        breakEffect = Instantiate(PlatfromController._instance.blockBreak, hit.collider.gameObject.transform.position, Quaternion.identity);
                     }
 
                     // GetComponent<Platfrom> is assumed present on every obstacle. The particle
                     // colour matches the wall type, and other types keep the prefab colour.
                     if (hit.collider.gameObject.transform.GetComponent<Platfrom>().typeofwall == TypesOfWall.Wall0)
                     {
-                        block.GetComponent<ParticleSystem>().startColor = PlatfromController._instance.levelSystemData.wall0.wallColor;
+                        breakEffect.GetComponent<ParticleSystem>().startColor = PlatfromController._instance.levelSystemData.wall0.wallColor;
                     }
                     else if (hit.collider.gameObject.transform.GetComponent<Platfrom>().typeofwall == TypesOfWall.WallSmall)
                     {
-                        block.GetComponent<ParticleSystem>().startColor = PlatfromController._instance.levelSystemData.wallSmall.wallColor;
+                        breakEffect.GetComponent<ParticleSystem>().startColor = PlatfromController._instance.levelSystemData.wallSmall.wallColor;
                     }
                     else if (hit.collider.gameObject.transform.GetComponent<Platfrom>().typeofwall == TypesOfWall.WallMedium)
                     {
-                        block.GetComponent<ParticleSystem>().startColor = PlatfromController._instance.levelSystemData.wallMedium.wallColor;
+                        breakEffect.GetComponent<ParticleSystem>().startColor = PlatfromController._instance.levelSystemData.wallMedium.wallColor;
                     }
                     else if (hit.collider.gameObject.transform.GetComponent<Platfrom>().typeofwall == TypesOfWall.WallLarge)
                     {
-                        block.GetComponent<ParticleSystem>().startColor = PlatfromController._instance.levelSystemData.wallLarge.wallColor;
+                        breakEffect.GetComponent<ParticleSystem>().startColor = PlatfromController._instance.levelSystemData.wallLarge.wallColor;
                     }
                 }
             }
