@@ -33,28 +33,28 @@ public class Gradient : BaseMeshEffect
 			{
 				float bottomY = vertexList[0].position.y;
 				float topY = vertexList[0].position.y;
-				float uiElementHeight = 0f;
+				float vertexY = 0f;
 				for (int i = count - 1; i >= 1; --i)
 				{
-					uiElementHeight = vertexList[i].position.y;
-					if (uiElementHeight > topY)
+					vertexY = vertexList[i].position.y;
+					if (vertexY > topY)
 					{
-						topY = uiElementHeight;
+						topY = vertexY;
 					}
-					else if (uiElementHeight < bottomY)
+					else if (vertexY < bottomY)
 					{
-						bottomY = uiElementHeight;
+						bottomY = vertexY;
 					}
 				}
 				// Example: bottom 0 and top 50 give 0.02, so a vertex at 25 gets t 0.5 minus
 				// Offset. Color32.Lerp clamps t, so a positive Offset pushes more of the element
 				// toward EndColor.
-				float uiElementHeight2 = 1 / (topY - bottomY);
+				float inverseHeight = 1 / (topY - bottomY);
 				var uiVertex = new UIVertex();
 				for (int i = 0; i < helper.currentVertCount; ++i)
 				{
 					helper.PopulateUIVertex(ref uiVertex, i);
-					uiVertex.color = Color32.Lerp(EndColor, StartColor, ((uiVertex.position.y - bottomY) * uiElementHeight2) - Offset);
+					uiVertex.color = Color32.Lerp(EndColor, StartColor, ((uiVertex.position.y - bottomY) * inverseHeight) - Offset);
 					helper.SetUIVertex(uiVertex, i);
 				}
 			}
@@ -63,27 +63,27 @@ public class Gradient : BaseMeshEffect
 			{
 				float bottomX = vertexList[0].position.x;
 				float topX = vertexList[0].position.x;
-				float uiElementHeight = 0f;
+				float vertexX = 0f;
 				for (int i = count - 1; i >= 1; --i)
 				{
-					uiElementHeight = vertexList[i].position.x;
-					if (uiElementHeight > topX)
+					vertexX = vertexList[i].position.x;
+					if (vertexX > topX)
 					{
-						topX = uiElementHeight;
+						topX = vertexX;
 					}
-					else if (uiElementHeight < bottomX)
+					else if (vertexX < bottomX)
 					{
-						bottomX = uiElementHeight;
+						bottomX = vertexX;
 					}
 				}
 				// Same mapping as the vertical case: the left edge gets EndColor and the right
 				// edge StartColor.
-				float uiElementHeight2 = 1 / (topX - bottomX);
+				float inverseWidth = 1 / (topX - bottomX);
 				var uiVertex = new UIVertex();
 				for (int i = 0; i < helper.currentVertCount; ++i)
 				{
 					helper.PopulateUIVertex(ref uiVertex, i);
-					uiVertex.color = Color32.Lerp(EndColor, StartColor, ((uiVertex.position.x - bottomX) * uiElementHeight2) - Offset);
+					uiVertex.color = Color32.Lerp(EndColor, StartColor, ((uiVertex.position.x - bottomX) * inverseWidth) - Offset);
 					helper.SetUIVertex(uiVertex, i);
 				}
 			}
