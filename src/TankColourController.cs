@@ -58,12 +58,12 @@ public class TankColourController : MonoBehaviour
     }
 
     /// <summary>
-    /// Blinks for a fixed count: the check i &gt; 3 ends it after the 4th on/off cycle, each cycle
+    /// Blinks for a fixed count: the check blinks &gt; 3 ends it after the 4th on/off cycle, each cycle
     /// lasting 2 × blinkSpeed.
     /// </summary>
     IEnumerator ShowSheildBlink()
     {
-        float i = 0;
+        float blinks = 0;
         bool stopblinking = false;
         while (!stopblinking)
         {
@@ -71,8 +71,8 @@ public class TankColourController : MonoBehaviour
             yield return new WaitForSeconds(blinkSpeed);
             tankBorder.color = afterMutipleBallCollect;
             yield return new WaitForSeconds(blinkSpeed);
-            i++;
-            if (i > 3)
+            blinks++;
+            if (blinks > 3)
                 stopblinking = true;
         }
         tankBorder.color = startColor;
