@@ -75,12 +75,12 @@ public class BallBox : MonoBehaviour {
 	}
 	public string GetDescriptionText()
 	{
-		string s = PlatfromController._instance.ShopData.ballShopData [currentBall].Description;
-		string s2 = string.Empty;
+		string unlockDescription = PlatfromController._instance.ShopData.ballShopData [currentBall].Description;
+		string descriptionText = string.Empty;
 		 // Replaces the "*x" placeholder with the mission target, so "Play *x games" with a target
 		 // of 10 becomes "Play 10 games".
-		 s2=	s.Replace ("*x", PlatfromController._instance.ShopData.ballShopData [currentBall].missionUnlockNumber.ToString());
-		return s2;
+		 descriptionText=	unlockDescription.Replace ("*x", PlatfromController._instance.ShopData.ballShopData [currentBall].missionUnlockNumber.ToString());
+		return descriptionText;
 	}
 	/// <summary>
 	/// Called on every tile with that tile's child index. It overwrites currentBall and caches both
@@ -121,9 +121,9 @@ public class BallBox : MonoBehaviour {
 		if(currentBallGems <= UIManager._instance.GetPlayerPrefsValue(GamePlayerPrefs.totalGems.ToString()))
 		{
 			// The new balance is stored as a string.
-			long s = (UIManager._instance.GetPlayerPrefsValue (GamePlayerPrefs.totalGems.ToString ()) - currentBallGems);
+			long gemsLeft = (UIManager._instance.GetPlayerPrefsValue (GamePlayerPrefs.totalGems.ToString ()) - currentBallGems);
 			SoundManager._instance.levelUp.Play ();
-			UIManager._instance.SetPlayerPrefsValue (GamePlayerPrefs.totalGems.ToString (), s.ToString ());
+			UIManager._instance.SetPlayerPrefsValue (GamePlayerPrefs.totalGems.ToString (), gemsLeft.ToString ());
 
 			ShopManager._instance.totalCoins.text = UIManager._instance.GetAbreviation(UIManager._instance.GetPlayerPrefsValue (GamePlayerPrefs.totalGems.ToString ()));
 			PlayerPrefs.SetInt ("BallAbiUnlock" + currentBall.ToString(), 1);
@@ -151,9 +151,9 @@ public class BallBox : MonoBehaviour {
 
 		if(currentBallprice <= UIManager._instance.GetPlayerPrefsValue(GamePlayerPrefs.totalCoin.ToString()))
 		{
-			long s = (UIManager._instance.GetPlayerPrefsValue (GamePlayerPrefs.totalCoin.ToString ()) - currentBallprice);
+			long coinsLeft = (UIManager._instance.GetPlayerPrefsValue (GamePlayerPrefs.totalCoin.ToString ()) - currentBallprice);
 			SoundManager._instance.levelUp.Play ();
-			UIManager._instance.SetPlayerPrefsValue (GamePlayerPrefs.totalCoin.ToString (), s.ToString ());
+			UIManager._instance.SetPlayerPrefsValue (GamePlayerPrefs.totalCoin.ToString (), coinsLeft.ToString ());
 
 			ShopManager._instance.totalPoints.text = UIManager._instance.GetAbreviation(UIManager._instance.GetPlayerPrefsValue (GamePlayerPrefs.totalCoin.ToString ()));
 			PlayerPrefs.SetInt ("BallAbiUnlock" + currentBall.ToString(), 1);
