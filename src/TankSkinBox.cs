@@ -158,12 +158,12 @@ public class TankSkinBox : MonoBehaviour
     /// </summary>
     public string GetDescriptionText()
     {
-        string Text = PlatfromController._instance.ShopData.numberOfTank[currentParentTank].tankNewSkins[currentSkinNumber].Description;
+        string unlockDescription = PlatfromController._instance.ShopData.numberOfTank[currentParentTank].tankNewSkins[currentSkinNumber].Description;
 
 
-        string ChangeString = string.Empty;
-        ChangeString = Text.Replace("*x", PlatfromController._instance.ShopData.numberOfTank[currentParentTank].tankNewSkins[currentSkinNumber].missionUnlockNumber.ToString());
-        return ChangeString;
+        string descriptionText = string.Empty;
+        descriptionText = unlockDescription.Replace("*x", PlatfromController._instance.ShopData.numberOfTank[currentParentTank].tankNewSkins[currentSkinNumber].missionUnlockNumber.ToString());
+        return descriptionText;
     }
     /// <summary>
     /// Refreshes this tile's lock, price and checkmark. The ownership and selection checks use the
@@ -244,10 +244,10 @@ public class TankSkinBox : MonoBehaviour
             // change between the check and the subtraction.
             if (currentSkinGems <= UIManager._instance.GetPlayerPrefsValue(GamePlayerPrefs.totalGems.ToString()))
             {
-                long fival = UIManager._instance.GetPlayerPrefsValue(GamePlayerPrefs.totalGems.ToString()) - currentSkinGems;
+                long gemsLeft = UIManager._instance.GetPlayerPrefsValue(GamePlayerPrefs.totalGems.ToString()) - currentSkinGems;
               
                 SoundManager._instance.levelUp.Play();
-                UIManager._instance.SetPlayerPrefsValue(GamePlayerPrefs.totalGems.ToString(), fival.ToString());
+                UIManager._instance.SetPlayerPrefsValue(GamePlayerPrefs.totalGems.ToString(), gemsLeft.ToString());
                 ShopManager._instance.totalCoins.text = UIManager._instance.GetAbreviation(UIManager._instance.GetPlayerPrefsValue(GamePlayerPrefs.totalGems.ToString()));
                 // Owning any skin also marks the parent tank unlocked, which SelectCurrentTank
                 // requires.
@@ -285,11 +285,11 @@ public class TankSkinBox : MonoBehaviour
                 }
                 UIManager._instance.CheckShopnotification();
 
-                string currentPoints;
-                currentPoints = ShopManager._instance.totalCoins.text;
+                string currentGems;
+                currentGems = ShopManager._instance.totalCoins.text;
                 // More than three characters of the abbreviated gem balance switch its label to the
                 // smaller font.
-                if (currentPoints.Length > 3)
+                if (currentGems.Length > 3)
                 {
                     ShopManager._instance.totalCoins.fontSize = 67;
                 }
@@ -347,10 +347,10 @@ public class TankSkinBox : MonoBehaviour
         {
             if (currentSkinprice <= UIManager._instance.GetPlayerPrefsValue(GamePlayerPrefs.totalCoin.ToString()))
             {
-                long fival = UIManager._instance.GetPlayerPrefsValue(GamePlayerPrefs.totalCoin.ToString()) - currentSkinprice;
+                long coinsLeft = UIManager._instance.GetPlayerPrefsValue(GamePlayerPrefs.totalCoin.ToString()) - currentSkinprice;
                
                 SoundManager._instance.levelUp.Play();
-                UIManager._instance.SetPlayerPrefsValue(GamePlayerPrefs.totalCoin.ToString(), fival.ToString());
+                UIManager._instance.SetPlayerPrefsValue(GamePlayerPrefs.totalCoin.ToString(), coinsLeft.ToString());
                 ShopManager._instance.totalPoints.text = UIManager._instance.GetAbreviation(UIManager._instance.GetPlayerPrefsValue(GamePlayerPrefs.totalCoin.ToString()));
                 PlayerPrefs.SetInt("TankAbiUnlock" + currentParentTank.ToString(), 1);
 
