@@ -211,9 +211,9 @@ public class TankBox : MonoBehaviour
             // If the balance is too low, nothing happens and there is no feedback.
             if (currentTankprice <= UIManager._instance.GetPlayerPrefsValue(GamePlayerPrefs.totalCoin.ToString()))
             {
-                long val = UIManager._instance.GetPlayerPrefsValue(GamePlayerPrefs.totalCoin.ToString()) - currentTankprice;
+                long coinsLeft = UIManager._instance.GetPlayerPrefsValue(GamePlayerPrefs.totalCoin.ToString()) - currentTankprice;
                 SoundManager._instance.levelUp.Play();
-                UIManager._instance.SetPlayerPrefsValue(GamePlayerPrefs.totalCoin.ToString(), val.ToString());
+                UIManager._instance.SetPlayerPrefsValue(GamePlayerPrefs.totalCoin.ToString(), coinsLeft.ToString());
                 ShopManager._instance.totalPoints.text = UIManager._instance.GetAbreviation(UIManager._instance.GetPlayerPrefsValue(GamePlayerPrefs.totalCoin.ToString()));
                 PlayerPrefs.SetInt("TankAbiUnlock" + currentTank.ToString(), 1);
                 pricebttn.gameObject.SetActive(false);
@@ -268,9 +268,9 @@ public class TankBox : MonoBehaviour
         {
             if (currentTankGems <= UIManager._instance.GetPlayerPrefsValue(GamePlayerPrefs.totalGems.ToString()))
             {
-                long val = UIManager._instance.GetPlayerPrefsValue(GamePlayerPrefs.totalGems.ToString()) - currentTankGems;
+                long gemsLeft = UIManager._instance.GetPlayerPrefsValue(GamePlayerPrefs.totalGems.ToString()) - currentTankGems;
                 SoundManager._instance.levelUp.Play();
-                UIManager._instance.SetPlayerPrefsValue(GamePlayerPrefs.totalGems.ToString(), val.ToString());
+                UIManager._instance.SetPlayerPrefsValue(GamePlayerPrefs.totalGems.ToString(), gemsLeft.ToString());
                 // The gem balance is written into totalCoins, the label whose font size is set below.
                 ShopManager._instance.totalCoins.text = UIManager._instance.GetAbreviation(UIManager._instance.GetPlayerPrefsValue(GamePlayerPrefs.totalGems.ToString()));
                 PlayerPrefs.SetInt("TankAbiUnlock" + currentTank.ToString(), 1);
