@@ -212,10 +212,10 @@ public class ShopManager : MonoBehaviour {
        
 
         totalPoints.text = (UIManager._instance.GetAbreviation(UIManager._instance.GetPlayerPrefsValue(GamePlayerPrefs.totalCoin.ToString())));
-        string pointsLenth = totalPoints.text;
+        string pointsText = totalPoints.text;
         // Longer abbreviated totals, such as "12.5K" with five characters, get the smaller font so
         // they fit.
-        if (pointsLenth.Length > 3)
+        if (pointsText.Length > 3)
         {
             totalPoints.fontSize = 67;
         }
