@@ -249,7 +249,7 @@ public class StatsPanel : MonoBehaviour
         }
 
         // Price takes the summed total only when some speed range covers the current rate level.
-        // If none does, Price stays 0 and the check at 592 passes.
+        // If none does, Price stays 0 and the check below passes.
         for (int i = 0; i < ballData.levellistSpeed.Length; i++)
         {
             if (UIManager._instance.GetPlayerPrefsValue(GamePlayerPrefs.levelNumberRate.ToString()) >= ballData.levellistSpeed[i].minlevelNumber)
@@ -385,7 +385,7 @@ public class StatsPanel : MonoBehaviour
         }
         long rateLevel = UIManager._instance.GetPlayerPrefsValue(GamePlayerPrefs.levelNumberRate.ToString());
         float rateBonus = 0;
-        // The running total built here is thrown away at 714. Only rateBonus is kept from
+        // The running total built here is reset just below. Only rateBonus is kept from
         // this loop.
         for (int i = 0; i < rateLevel; i++)
         {

@@ -740,7 +740,7 @@ public class UIManager : MonoBehaviour
 	{
 		// The counter runs from 1 to 5 to match the "n/5" label, and the sprite index is the
 		// counter minus one.
-		if (currentSeletedTutorila <= 4 && currentSeletedTutorila <= 4)
+		if (currentSeletedTutorila <= 4)
 		{
 			currentSeletedTutorila++;
 			tutorialImage.sprite = tutorialSprite[currentSeletedTutorila - 1];
