@@ -371,7 +371,7 @@ public class UIManager : MonoBehaviour
 		_instance.offlineEarnigpanel.gameObject.SetActive(value: false);
 		// The game-over cross promo comes back only when an ExtraLifeManager exists and the
 		// game-over screen is active.
-		if ((bool)ExtraLifeManager._instance)
+		if (ExtraLifeManager._instance)
 		{
 			if (_instance.gameOver.gameObject.activeInHierarchy)
 			{
@@ -442,11 +442,11 @@ public class UIManager : MonoBehaviour
 		// loop runs. Every child is removed, and the next open rebuilds the list.
 		for (int i = 0; i < iapContain.childCount; i++)
 		{
-			UnityEngine.Object.Destroy(iapContain.transform.GetChild(i).gameObject);
+			Destroy(iapContain.transform.GetChild(i).gameObject);
 		}
 		for (int j = 0; j < gemsCotain.childCount; j++)
 		{
-			UnityEngine.Object.Destroy(gemsCotain.transform.GetChild(j).gameObject);
+			Destroy(gemsCotain.transform.GetChild(j).gameObject);
 		}
 	}
 
@@ -459,7 +459,7 @@ public class UIManager : MonoBehaviour
 		{
 			for (int i = 0; i < PlatfromController._instance.levelSystemData.numberOfIapOfLife.Length; i++)
 			{
-				GameObject lifeButton = UnityEngine.Object.Instantiate(iapGameobjectPreab);
+				GameObject lifeButton = Instantiate(iapGameobjectPreab);
 				lifeButton.transform.SetParent(iapContain);
 				lifeButton.transform.SetAsLastSibling();
 				lifeButton.GetComponent<PointButton>().porductID = PlatfromController._instance.levelSystemData.numberOfIapOfLife[i].PackProductID;
@@ -482,7 +482,7 @@ public class UIManager : MonoBehaviour
 		{
 			for (int i = 0; i < PlatfromController._instance.levelSystemData.numberOfIap.Length; i++)
 			{
-				GameObject gemsButton = UnityEngine.Object.Instantiate(gemsGameObject);
+				GameObject gemsButton = Instantiate(gemsGameObject);
 				gemsButton.transform.SetParent(gemsCotain);
 				gemsButton.transform.SetAsLastSibling();
 				// A pack marked tabForVideoads is a rewarded-video pack. It shows no price or
@@ -516,7 +516,7 @@ public class UIManager : MonoBehaviour
 		}
 		for (int j = 0; j < PlatfromController._instance.levelSystemData.numberOfpoints.Length; j++)
 		{
-			GameObject pointsButton = UnityEngine.Object.Instantiate(iapGameobjectPreab);
+			GameObject pointsButton = Instantiate(iapGameobjectPreab);
 			pointsButton.transform.SetParent(iapContain);
 			pointsButton.transform.SetAsLastSibling();
 			pointsButton.GetComponent<PointButton>().videoAdsPack = PlatfromController._instance.levelSystemData.numberOfpoints[j].tabForVideoads;
@@ -811,7 +811,7 @@ public class UIManager : MonoBehaviour
 		_instance.shopScreen.SetActive(value: false);
 		playerSprite.gameObject.SetActive(value: true);
 		ShowHomeScreenCrosspromo();
-		if ((bool)ExtraLifeManager._instance && _instance.gameOver.gameObject.activeInHierarchy)
+		if (ExtraLifeManager._instance && _instance.gameOver.gameObject.activeInHierarchy)
 		{
 			ShowGameOverCrosspromo();
 		}
@@ -922,7 +922,7 @@ public class UIManager : MonoBehaviour
 		{
 			return;
 		}
-		if ((bool)StatsPanel._instance)
+		if (StatsPanel._instance)
 		{
 			// Opening also waits while the stats panel's own close invoke is pending.
 			if (StatsPanel._instance.IsInvoking("FasleObject"))
@@ -999,7 +999,7 @@ public class UIManager : MonoBehaviour
 		{
 			return;
 		}
-		if ((bool)NotificationPanel._instance)
+		if (NotificationPanel._instance)
 		{
 			if (!NotificationPanel._instance.IsInvoking("FasleObject"))
 			{
@@ -1026,7 +1026,7 @@ public class UIManager : MonoBehaviour
 		{
 			return;
 		}
-		if ((bool)NotificationPanel._instance)
+		if (NotificationPanel._instance)
 		{
 			if (!NotificationPanel._instance.IsInvoking("FasleObject"))
 			{
