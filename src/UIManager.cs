@@ -302,7 +302,7 @@ public class UIManager : MonoBehaviour
 			PlayerPrefs.SetInt("newSkinSelect", 0);
 		}
 		// The home screen starts hidden here. OnEnable then plays its "IN" animation.
-		_instance.homeScreen.SetActive(value: false);
+		_instance.homeScreen.SetActive(false);
 	}
 
 	public void ClikOnGDPR()
@@ -312,22 +312,22 @@ public class UIManager : MonoBehaviour
 
 	public void SelectGems()
 	{
-		gemsCotain.transform.parent.parent.gameObject.SetActive(value: true);
-		iapContain.transform.parent.parent.gameObject.SetActive(value: false);
-		gemsbttnselected.transform.gameObject.SetActive(value: true);
-		poinstbttnslected.transform.gameObject.SetActive(value: false);
-		gemsbttnUNselected.transform.gameObject.SetActive(value: false);
-		poinstbttnUNslected.transform.gameObject.SetActive(value: true);
+		gemsCotain.transform.parent.parent.gameObject.SetActive(true);
+		iapContain.transform.parent.parent.gameObject.SetActive(false);
+		gemsbttnselected.transform.gameObject.SetActive(true);
+		poinstbttnslected.transform.gameObject.SetActive(false);
+		gemsbttnUNselected.transform.gameObject.SetActive(false);
+		poinstbttnUNslected.transform.gameObject.SetActive(true);
 	}
 
 	public void SelectPoints()
 	{
-		gemsCotain.transform.parent.parent.gameObject.SetActive(value: false);
-		iapContain.transform.parent.parent.gameObject.SetActive(value: true);
-		gemsbttnselected.transform.gameObject.SetActive(value: false);
-		poinstbttnslected.transform.gameObject.SetActive(value: true);
-		gemsbttnUNselected.transform.gameObject.SetActive(value: true);
-		poinstbttnUNslected.transform.gameObject.SetActive(value: false);
+		gemsCotain.transform.parent.parent.gameObject.SetActive(false);
+		iapContain.transform.parent.parent.gameObject.SetActive(true);
+		gemsbttnselected.transform.gameObject.SetActive(false);
+		poinstbttnslected.transform.gameObject.SetActive(true);
+		gemsbttnUNselected.transform.gameObject.SetActive(true);
+		poinstbttnUNslected.transform.gameObject.SetActive(false);
 	}
 
 	public void ShowHomeScreenCrosspromo()
@@ -368,7 +368,7 @@ public class UIManager : MonoBehaviour
 
 	private void OfflinePanel()
 	{
-		_instance.offlineEarnigpanel.gameObject.SetActive(value: false);
+		_instance.offlineEarnigpanel.gameObject.SetActive(false);
 		// The game-over cross promo comes back only when an ExtraLifeManager exists and the
 		// game-over screen is active.
 		if (ExtraLifeManager._instance)
@@ -391,7 +391,7 @@ public class UIManager : MonoBehaviour
 
 	private void WaitShowGameover()
 	{
-		crossPromo.gameObject.SetActive(value: true);
+		crossPromo.gameObject.SetActive(true);
 		// The promo's first child is moved to the game-over anchor before the SDK is asked to show
 		// the promo.
 		crossPromo.GetChild(0).transform.GetComponent<RectTransform>().position = GameoverpromoPos.transform.GetComponent<RectTransform>().position;
@@ -401,7 +401,7 @@ public class UIManager : MonoBehaviour
 	public void HideCrosspromo()
 	{
 		VoodooSauce.HideCrossPromo();
-		crossPromo.gameObject.SetActive(value: false);
+		crossPromo.gameObject.SetActive(false);
 	}
 
 	public void PlaySettingIN()
@@ -437,7 +437,7 @@ public class UIManager : MonoBehaviour
 
 	public void SetObjectDeactiveIAPPAnle()
 	{
-		iapPanel.gameObject.SetActive(value: false);
+		iapPanel.gameObject.SetActive(false);
 		// Destroy is deferred to the end of the frame, so the child count stays fixed while this
 		// loop runs. Every child is removed, and the next open rebuilds the list.
 		for (int i = 0; i < iapContain.childCount; i++)
@@ -452,7 +452,7 @@ public class UIManager : MonoBehaviour
 
 	public void OpenLifeIAP()
 	{
-		iapPanel.gameObject.SetActive(value: true);
+		iapPanel.gameObject.SetActive(true);
 		// The list is built only when the container holds fewer than two children. This stops
 		// repeated opens from duplicating buttons until SetObjectDeactiveIAPPAnle clears them.
 		if (iapContain.childCount < 2)
@@ -477,7 +477,7 @@ public class UIManager : MonoBehaviour
 	public void OpenIAPMore()
 	{
 		SelectPoints();
-		iapPanel.gameObject.SetActive(value: true);
+		iapPanel.gameObject.SetActive(true);
 		if (gemsCotain.childCount < 2)
 		{
 			for (int i = 0; i < PlatfromController._instance.levelSystemData.numberOfIap.Length; i++)
@@ -502,7 +502,7 @@ public class UIManager : MonoBehaviour
 				}
 				else
 				{
-					gemsButton.gameObject.SetActive(value: false);
+					gemsButton.gameObject.SetActive(false);
 				}
 				gemsButton.GetComponent<PointButton>().packNumber = i;
 				gemsButton.GetComponent<PointButton>().pointstext.text = PlatfromController._instance.levelSystemData.numberOfIap[i].CoinsTOGiveToThisPack.ToString();
@@ -533,7 +533,7 @@ public class UIManager : MonoBehaviour
 			}
 			else
 			{
-				pointsButton.gameObject.SetActive(value: false);
+				pointsButton.gameObject.SetActive(false);
 			}
 			pointsButton.GetComponent<PointButton>().packNumber = j;
 			pointsButton.GetComponent<PointButton>().pointstext.text = PlatfromController._instance.levelSystemData.numberOfpoints[j].PointsGiveToThisPack.ToString();
@@ -547,7 +547,7 @@ public class UIManager : MonoBehaviour
 
 	public void CheckShopnotification()
 	{
-		shopNotification.transform.gameObject.SetActive(value: false);
+		shopNotification.transform.gameObject.SetActive(false);
 		if (VoodooSauce.GetPlayerCohort() == "Shop by purchase")
 		{
 			// The loop starts at 1 because tank 0 is unlocked by default on first launch.
@@ -561,7 +561,7 @@ public class UIManager : MonoBehaviour
 				}
 				if (GetPlayerPrefsValue(GamePlayerPrefs.totalCoin.ToString()) >= PlatfromController._instance.ShopData.numberOfTank[i].tankprice)
 				{
-					shopNotification.transform.gameObject.SetActive(value: true);
+					shopNotification.transform.gameObject.SetActive(true);
 				}
 			}
 			return;
@@ -572,7 +572,7 @@ public class UIManager : MonoBehaviour
 			// SelectCurrentTank key set.
 			if (PlayerPrefs.HasKey("TankAbiUnlock" + j) && !PlayerPrefs.HasKey("SelectCurrentTank" + j))
 			{
-				shopNotification.transform.gameObject.SetActive(value: true);
+				shopNotification.transform.gameObject.SetActive(true);
 			}
 		}
 	}
@@ -668,29 +668,29 @@ public class UIManager : MonoBehaviour
 
 	public void OnCOlorCHnageClose()
 	{
-		colorTest.SetActive(value: false);
+		colorTest.SetActive(false);
 	}
 
 	public void OnLockTankClick()
 	{
-		statsPanel.gameObject.SetActive(value: true);
+		statsPanel.gameObject.SetActive(true);
 	}
 
 	public void OnStastPanleClose()
 	{
-		statsPanel.gameObject.SetActive(value: false);
+		statsPanel.gameObject.SetActive(false);
 	}
 
 	public void OnSettingOpen()
 	{
 		if (!settingOpen)
 		{
-			settingON.gameObject.SetActive(value: true);
+			settingON.gameObject.SetActive(true);
 			settingOpen = true;
 		}
 		else
 		{
-			settingON.gameObject.SetActive(value: false);
+			settingON.gameObject.SetActive(false);
 			settingOpen = false;
 		}
 	}
@@ -701,14 +701,14 @@ public class UIManager : MonoBehaviour
 
 	private void Close()
 	{
-		settingOff.transform.gameObject.SetActive(value: true);
-		settingON.gameObject.SetActive(value: false);
+		settingOff.transform.gameObject.SetActive(true);
+		settingON.gameObject.SetActive(false);
 	}
 
 	public void SettingClose()
 	{
-		settingOff.transform.gameObject.SetActive(value: true);
-		settingON.gameObject.SetActive(value: false);
+		settingOff.transform.gameObject.SetActive(true);
+		settingON.gameObject.SetActive(false);
 	}
 
 	public void SetPlayerPrefsValue(string targetString, string value)
@@ -733,7 +733,7 @@ public class UIManager : MonoBehaviour
 
 	public void OnTutorialOpen()
 	{
-		tutorialScreen.SetActive(value: true);
+		tutorialScreen.SetActive(true);
 	}
 
 	public void OnNextClick()
@@ -744,18 +744,18 @@ public class UIManager : MonoBehaviour
 		{
 			currentSeletedTutorila++;
 			tutorialImage.sprite = tutorialSprite[currentSeletedTutorila - 1];
-			BackButtun.gameObject.SetActive(value: true);
+			BackButtun.gameObject.SetActive(true);
 			tutorialText.text = currentSeletedTutorila + "/5";
 		}
 		// Reaching the last sprite starts the game and hides Next.
 		if (currentSeletedTutorila == tutorialSprite.Length)
 		{
 			PlatfromController._instance.StartGame();
-			NextButtun.gameObject.SetActive(value: false);
+			NextButtun.gameObject.SetActive(false);
 		}
 		if (currentSeletedTutorila == 1)
 		{
-			BackButtun.gameObject.SetActive(value: false);
+			BackButtun.gameObject.SetActive(false);
 		}
 	}
 
@@ -765,22 +765,22 @@ public class UIManager : MonoBehaviour
 		{
 			currentSeletedTutorila--;
 			tutorialImage.sprite = tutorialSprite[currentSeletedTutorila - 1];
-			NextButtun.gameObject.SetActive(value: true);
+			NextButtun.gameObject.SetActive(true);
 			tutorialText.text = currentSeletedTutorila + "/5";
 		}
 		if (currentSeletedTutorila == 1)
 		{
-			BackButtun.gameObject.SetActive(value: false);
+			BackButtun.gameObject.SetActive(false);
 		}
 		if (currentSeletedTutorila == tutorialSprite.Length)
 		{
-			NextButtun.gameObject.SetActive(value: false);
+			NextButtun.gameObject.SetActive(false);
 		}
 	}
 
 	public void ONTutorialClosed()
 	{
-		tutorialScreen.SetActive(value: false);
+		tutorialScreen.SetActive(false);
 	}
 
 	public BallData ballData
@@ -807,9 +807,9 @@ public class UIManager : MonoBehaviour
 
 	public void SetShopDeactive()
 	{
-		_instance.homeScreen.SetActive(value: true);
-		_instance.shopScreen.SetActive(value: false);
-		playerSprite.gameObject.SetActive(value: true);
+		_instance.homeScreen.SetActive(true);
+		_instance.shopScreen.SetActive(false);
+		playerSprite.gameObject.SetActive(true);
 		ShowHomeScreenCrosspromo();
 		if (ExtraLifeManager._instance && _instance.gameOver.gameObject.activeInHierarchy)
 		{
@@ -822,18 +822,18 @@ public class UIManager : MonoBehaviour
 		boosterscreen = false;
 		iapScreen = false;
 		HideCrosspromo();
-		_instance.homeScreen.SetActive(value: false);
-		_instance.shopScreen.SetActive(value: true);
-		playerSprite.gameObject.SetActive(value: false);
+		_instance.homeScreen.SetActive(false);
+		_instance.shopScreen.SetActive(true);
+		playerSprite.gameObject.SetActive(false);
 	}
 
 	public void SetShopActiveBooster()
 	{
 		boosterscreen = true;
 		iapScreen = false;
-		_instance.homeScreen.SetActive(value: false);
-		_instance.shopScreen.SetActive(value: true);
-		playerSprite.gameObject.SetActive(value: false);
+		_instance.homeScreen.SetActive(false);
+		_instance.shopScreen.SetActive(true);
+		playerSprite.gameObject.SetActive(false);
 		HideCrosspromo();
 	}
 
@@ -841,8 +841,8 @@ public class UIManager : MonoBehaviour
 	{
 		iapScreen = true;
 		boosterscreen = false;
-		_instance.shopScreen.SetActive(value: true);
-		playerSprite.gameObject.SetActive(value: false);
+		_instance.shopScreen.SetActive(true);
+		playerSprite.gameObject.SetActive(false);
 		HideCrosspromo();
 	}
 
@@ -854,34 +854,34 @@ public class UIManager : MonoBehaviour
 		if (PlayerPrefs.GetInt("Sound") == 0)
 		{
 			AudioListener.volume = 1f;
-			offsound.SetActive(value: false);
-			onSound.SetActive(value: true);
+			offsound.SetActive(false);
+			onSound.SetActive(true);
 		}
 		else
 		{
 			AudioListener.volume = 0f;
-			offsound.SetActive(value: true);
-			onSound.SetActive(value: false);
+			offsound.SetActive(true);
+			onSound.SetActive(false);
 		}
 		if (PlayerPrefs.GetInt("Vib") == 0)
 		{
-			offVibration.gameObject.SetActive(value: false);
-			onVibration.gameObject.SetActive(value: true);
+			offVibration.gameObject.SetActive(false);
+			onVibration.gameObject.SetActive(true);
 			isVibration = true;
 		}
 		else
 		{
-			offVibration.gameObject.SetActive(value: true);
-			onVibration.gameObject.SetActive(value: false);
+			offVibration.gameObject.SetActive(true);
+			onVibration.gameObject.SetActive(false);
 			isVibration = false;
 		}
 		if (ModeSelected == 0)
 		{
-			bounceDown.gameObject.SetActive(value: true);
+			bounceDown.gameObject.SetActive(true);
 		}
 		else
 		{
-			bounceDown.gameObject.SetActive(value: false);
+			bounceDown.gameObject.SetActive(false);
 		}
 		// Base power and rate come from the cohort-selected ball data, so ballData must load
 		// before gameplay reads them.
@@ -901,16 +901,16 @@ public class UIManager : MonoBehaviour
 
 	private void CheckStatsPanel()
 	{
-		statsPanelABUI.gameObject.SetActive(value: false);
-		statsPanelABUIIcon.gameObject.SetActive(value: false);
-		stastPanleALL.gameObject.SetActive(value: false);
+		statsPanelABUI.gameObject.SetActive(false);
+		statsPanelABUIIcon.gameObject.SetActive(false);
+		stastPanleALL.gameObject.SetActive(false);
 		if (VoodooSauce.GetPlayerCohort() == "New Base With Updated UI")
 		{
-			statsPanelABUI.gameObject.SetActive(value: true);
+			statsPanelABUI.gameObject.SetActive(true);
 		}
 		else if (VoodooSauce.GetPlayerCohort() == "Updated UI & Icon")
 		{
-			statsPanelABUIIcon.gameObject.SetActive(value: true);
+			statsPanelABUIIcon.gameObject.SetActive(true);
 		}
 	}
 
@@ -929,22 +929,22 @@ public class UIManager : MonoBehaviour
 			{
 				return;
 			}
-			Staspanel.gameObject.SetActive(value: true);
+			Staspanel.gameObject.SetActive(true);
 			// AutoUpgrade B shows the alternate stats layout. AutoUpgrade A shows the updated UI
 			// in place of the old one.
 			if (VoodooSauce.GetPlayerCohort() == "AutoUpgrade B")
 			{
-				stastAB.gameObject.SetActive(value: true);
-				statsOld.gameObject.SetActive(value: false);
+				stastAB.gameObject.SetActive(true);
+				statsOld.gameObject.SetActive(false);
 			}
 			else
 			{
-				statsOld.gameObject.SetActive(value: true);
-				stastAB.gameObject.SetActive(value: false);
+				statsOld.gameObject.SetActive(true);
+				stastAB.gameObject.SetActive(false);
 				if (VoodooSauce.GetPlayerCohort() == "AutoUpgrade A")
 				{
-					statsPanelABUI.gameObject.SetActive(value: true);
-					statsOld.gameObject.SetActive(value: false);
+					statsPanelABUI.gameObject.SetActive(true);
+					statsOld.gameObject.SetActive(false);
 				}
 			}
 			HideCrosspromo();
@@ -952,40 +952,40 @@ public class UIManager : MonoBehaviour
 			Invoke("OnThis", 0.34f);
 			if (VoodooSauce.GetPlayerCohort() == "New #$&*" || VoodooSauce.GetPlayerCohort() == "IAPWithOutExtralife")
 			{
-				moreIAP.transform.gameObject.SetActive(value: true);
+				moreIAP.transform.gameObject.SetActive(true);
 			}
 			else
 			{
-				moreIAP.transform.gameObject.SetActive(value: false);
+				moreIAP.transform.gameObject.SetActive(false);
 			}
 		}
 		else
 		{
 			HideCrosspromo();
-			Staspanel.gameObject.SetActive(value: true);
+			Staspanel.gameObject.SetActive(true);
 			if (VoodooSauce.GetPlayerCohort() == "AutoUpgrade B")
 			{
-				stastAB.gameObject.SetActive(value: true);
-				statsOld.gameObject.SetActive(value: false);
+				stastAB.gameObject.SetActive(true);
+				statsOld.gameObject.SetActive(false);
 			}
 			else
 			{
-				statsOld.gameObject.SetActive(value: true);
-				stastAB.gameObject.SetActive(value: false);
+				statsOld.gameObject.SetActive(true);
+				stastAB.gameObject.SetActive(false);
 				if (VoodooSauce.GetPlayerCohort() == "AutoUpgrade A")
 				{
-					statsPanelABUI.gameObject.SetActive(value: true);
-					statsOld.gameObject.SetActive(value: false);
+					statsPanelABUI.gameObject.SetActive(true);
+					statsOld.gameObject.SetActive(false);
 				}
 			}
 			Staspanel.gameObject.transform.GetComponent<Animator>().Play("IN");
 			if (VoodooSauce.GetPlayerCohort() == "New #$&*" || VoodooSauce.GetPlayerCohort() == "IAPWithOutExtralife")
 			{
-				moreIAP.transform.gameObject.SetActive(value: true);
+				moreIAP.transform.gameObject.SetActive(true);
 			}
 			else
 			{
-				moreIAP.transform.gameObject.SetActive(value: false);
+				moreIAP.transform.gameObject.SetActive(false);
 			}
 			Invoke("OnThis", 0.34f);
 		}
@@ -1003,18 +1003,18 @@ public class UIManager : MonoBehaviour
 		{
 			if (!NotificationPanel._instance.IsInvoking("FasleObject"))
 			{
-				bossUnlockNotificationpanel.gameObject.SetActive(value: true);
-				equiBttn.transform.gameObject.SetActive(value: true);
-				shopNotibttn.transform.gameObject.SetActive(value: false);
+				bossUnlockNotificationpanel.gameObject.SetActive(true);
+				equiBttn.transform.gameObject.SetActive(true);
+				shopNotibttn.transform.gameObject.SetActive(false);
 				bossUnlockNotificationpanel.gameObject.transform.GetComponent<Animator>().Play("IN");
 				Invoke("OnThis", 0.34f);
 			}
 		}
 		else
 		{
-			equiBttn.transform.gameObject.SetActive(value: true);
-			shopNotibttn.transform.gameObject.SetActive(value: false);
-			bossUnlockNotificationpanel.gameObject.SetActive(value: true);
+			equiBttn.transform.gameObject.SetActive(true);
+			shopNotibttn.transform.gameObject.SetActive(false);
+			bossUnlockNotificationpanel.gameObject.SetActive(true);
 			bossUnlockNotificationpanel.gameObject.transform.GetComponent<Animator>().Play("IN");
 			Invoke("OnThis", 0.34f);
 		}
@@ -1030,19 +1030,19 @@ public class UIManager : MonoBehaviour
 		{
 			if (!NotificationPanel._instance.IsInvoking("FasleObject"))
 			{
-				bossUnlockNotificationpanel.gameObject.SetActive(value: true);
+				bossUnlockNotificationpanel.gameObject.SetActive(true);
 				// The first-time variant shows the shop button instead of the equip button.
-				equiBttn.transform.gameObject.SetActive(value: false);
-				shopNotibttn.transform.gameObject.SetActive(value: true);
+				equiBttn.transform.gameObject.SetActive(false);
+				shopNotibttn.transform.gameObject.SetActive(true);
 				bossUnlockNotificationpanel.gameObject.transform.GetComponent<Animator>().Play("IN");
 				Invoke("OnThis", 0.34f);
 			}
 		}
 		else
 		{
-			equiBttn.transform.gameObject.SetActive(value: false);
-			shopNotibttn.transform.gameObject.SetActive(value: true);
-			bossUnlockNotificationpanel.gameObject.SetActive(value: true);
+			equiBttn.transform.gameObject.SetActive(false);
+			shopNotibttn.transform.gameObject.SetActive(true);
+			bossUnlockNotificationpanel.gameObject.SetActive(true);
 			bossUnlockNotificationpanel.gameObject.transform.GetComponent<Animator>().Play("IN");
 			Invoke("OnThis", 0.34f);
 		}
@@ -1139,48 +1139,48 @@ public class UIManager : MonoBehaviour
 		// A time scale of zero freezes gameplay. ContinuePlay restores the controller's time
 		// scale, not 1.
 		Time.timeScale = 0f;
-		gamePlay.SetActive(value: false);
-		_instance.playerScoretext.transform.gameObject.SetActive(value: false);
-		pause.SetActive(value: true);
+		gamePlay.SetActive(false);
+		_instance.playerScoretext.transform.gameObject.SetActive(false);
+		pause.SetActive(true);
 	}
 
 	public void ContinuePlay()
 	{
 		Time.timeScale = PlatfromController._instance.timescale;
-		gamePlay.SetActive(value: true);
-		pause.SetActive(value: false);
-		_instance.playerScoretext.transform.gameObject.SetActive(value: true);
+		gamePlay.SetActive(true);
+		pause.SetActive(false);
+		_instance.playerScoretext.transform.gameObject.SetActive(true);
 		_instance.playerScoretext.transform.GetComponent<Animator>().Play("IN");
 	}
 
 	public void Soundon()
 	{
-		offsound.SetActive(value: true);
-		onSound.SetActive(value: false);
+		offsound.SetActive(true);
+		onSound.SetActive(false);
 		PlayerPrefs.SetInt("Sound", 1);
 		AudioListener.volume = 0f;
 	}
 
 	public void SoundOff()
 	{
-		offsound.SetActive(value: false);
-		onSound.SetActive(value: true);
+		offsound.SetActive(false);
+		onSound.SetActive(true);
 		PlayerPrefs.SetInt("Sound", 0);
 		AudioListener.volume = 1f;
 	}
 
 	public void VibrationON()
 	{
-		offVibration.gameObject.SetActive(value: true);
-		onVibration.gameObject.SetActive(value: false);
+		offVibration.gameObject.SetActive(true);
+		onVibration.gameObject.SetActive(false);
 		PlayerPrefs.SetInt("Vib", 1);
 		isVibration = false;
 	}
 
 	public void VibrationOFF()
 	{
-		offVibration.gameObject.SetActive(value: false);
-		onVibration.gameObject.SetActive(value: true);
+		offVibration.gameObject.SetActive(false);
+		onVibration.gameObject.SetActive(true);
 		PlayerPrefs.SetInt("Vib", 0);
 		// One vibration confirms to the player that vibration is now enabled.
 		Handheld.Vibrate();
@@ -1230,36 +1230,36 @@ public class UIManager : MonoBehaviour
 
 	public void CloseModeScreen()
 	{
-		modeSelection.SetActive(value: false);
-		homeScreen.SetActive(value: true);
+		modeSelection.SetActive(false);
+		homeScreen.SetActive(true);
 	}
 
 	public void ShowShopScreen()
 	{
-		shopScreen.SetActive(value: true);
+		shopScreen.SetActive(true);
 		firstgame = false;
 	}
 
 	public void BounceMode()
 	{
 		ModeSelected = 0;
-		modeSelection.SetActive(value: false);
-		homeScreen.SetActive(value: true);
-		bounceDown.gameObject.SetActive(value: true);
+		modeSelection.SetActive(false);
+		homeScreen.SetActive(true);
+		bounceDown.gameObject.SetActive(true);
 	}
 
 	public void ModeScreenAvtive()
 	{
-		modeSelection.SetActive(value: true);
-		homeScreen.SetActive(value: false);
+		modeSelection.SetActive(true);
+		homeScreen.SetActive(false);
 	}
 
 	public void FlappyMode()
 	{
 		ModeSelected = 1;
-		modeSelection.SetActive(value: false);
-		homeScreen.SetActive(value: true);
-		bounceDown.gameObject.SetActive(value: false);
+		modeSelection.SetActive(false);
+		homeScreen.SetActive(true);
+		bounceDown.gameObject.SetActive(false);
 	}
 
 	public void RemoveAds()
@@ -1280,12 +1280,12 @@ public class UIManager : MonoBehaviour
 
 	public void ShowBounsScreen()
 	{
-		bounsScreen.SetActive(value: true);
+		bounsScreen.SetActive(true);
 	}
 
 	public void CloseBounsScreen()
 	{
-		bounsScreen.SetActive(value: false);
+		bounsScreen.SetActive(false);
 	}
 
 	public void ChangColor()
